@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class LaserCollision : MonoBehaviour
+{
+	void OnTriggerEnter(Collider col)
+	{
+		// Assumes both tags carry a BaseZombie; only living ones post OnLaserHit with the hit
+		// object.
+		if (col.gameObject.tag == "Enemy" || col.gameObject.tag == "ObstacleCar")
+		{
+			if(col.GetComponent<BaseZombie>().AI.lifeState == Zombie.ZombieAI.LifeState.Alive)
+			{
+				NotificationCenter.DefaultCenter().PostNotification(this, "OnLaserHit", col.gameObject);
+			}
+		}
+	}
+}

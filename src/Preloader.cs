@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections;
+
+public class Preloader : MonoBehaviour 
+{
+	public Material[] materialsToLoad;
+	public Renderer quad;
+	public Camera preloaderCamera;
+
+	void Start () 
+	{
+		PreloadTextures();
+	}
+	
+	/// <summary>
+	/// Each material is assigned to the quad once so it gets loaded. Only the last one stays, and
+	/// the children are removed five seconds later.
+	/// </summary>
+	void PreloadTextures()
+	{
+		foreach(Material mat in materialsToLoad)
+		{
+			quad.GetComponent<Renderer>().material = mat;
+		}
+
+		StartCoroutine(DestroyQuads());
+	}
+
+	IEnumerator DestroyQuads()
+	{
+		preloaderCamera.gameObject.SetActive(false);
+		yield return Yielders.Get(5);
+
+		foreach(Transform child in transform)
+		{
+			Destroy(child.gameObject);
+		}
+	}
+
+}
