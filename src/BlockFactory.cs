@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using System;
 using CityObjects;
 
-/// <summary>
-/// Raised by a PathChecker once it has found which exits are blocked; the factory uses it to finish
-/// setting up the block.
-/// </summary>
-public delegate void PathHasBeenChecked(List<ExitDirection> blockedExits, CityBlock newCityBlock, PathChecker pc);
-
 
 /// <summary>
 /// Contains all methods for instantiating the Center,Side,and Block prefabs.

@@ -2,12 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using CityObjects;
 
-public delegate void PlayerEnteredBlock(CityBlock b);
-public delegate void PlayerExitedBlock(CityBlock b);
-public delegate void PlayerEnteredMissionBlock(CityBlock b);
-public delegate void PlayerExitedMissionBlock(CityBlock b);
-public delegate void OnBlockRemoved(CityBlock b);
-
 /// <summary>
 /// One pooled tile of the city; sorted by poolPriority, tracks the player inside it and links to
 /// the blocks spawned from its exits.

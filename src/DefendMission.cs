@@ -192,6 +192,8 @@ public class DefendMission : BaseMission
     void OnEnded(bool success)
     {
         completed = true;
+        if (success)
+            GameEventManager.Instance.MissionCompleted(missionData);
     }
 
     void Reset()

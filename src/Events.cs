@@ -28,3 +28,16 @@ public delegate void PathHasBeenChecked(System.Collections.Generic.List<ExitDire
 public delegate void OnBLockDetected(ExitDirection direction);
 
 public delegate void BlockHasBeenSet(CityBlock block);
+
+/// <summary>
+/// Runs game events: a currency bonus is paid into the player's wallet.
+/// </summary>
+public class Events
+{
+    public static readonly Events Instance = new Events();
+
+    public void Execute(BonusCurrencyEvent e)
+    {
+        CurrencyManager.RewardPlayer(e.amount, e.currencyType);
+    }
+}

@@ -92,6 +92,9 @@ public class GameManager : MonoBehaviour
         PreloadAudio();
 
         InitializeGame();
+        // The stage starts: the clock and the main mission, then the main mission's own start.
+        ShowObjectives();
+        StageStartInitialization();
 
         if(LoadingScreen.Instance!= null)
         {

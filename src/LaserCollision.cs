@@ -8,7 +8,7 @@ public class LaserCollision : MonoBehaviour
 		// object.
 		if (col.gameObject.tag == "Enemy" || col.gameObject.tag == "ObstacleCar")
 		{
-			if(col.GetComponent<BaseZombie>().AI.lifeState == Zombie.ZombieAI.LifeState.Alive)
+			if(col.GetComponent<BaseZombie>().AI.lifeState == BreadcrumbAi.Ai.LIFE_STATE.IsAlive)
 			{
 				NotificationCenter.DefaultCenter().PostNotification(this, "OnLaserHit", col.gameObject);
 			}

@@ -1,10 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Signature for handlers told which exit direction a block was found in.
-/// </summary>
-public delegate void OnBLockDetected(ExitDirection direction);
-
 public class PathCollider : MonoBehaviour 
 {
 	public ExitDirection checkerDirection;

@@ -274,7 +274,7 @@ public class StageSelectPopup : MonoBehaviour
 		// Reacts only when arriving from the StageSelect scene.
 		if(lastSceneName != "StageSelect") return;
 		
-		CameraHolder.instance.SwitchSetup(useWorldCam: false);
+		CameraHolder.instance.SwitchSetup(isMenu: false);
 		NextButton();
 	}
 

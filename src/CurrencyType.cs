@@ -1,0 +1,8 @@
+/// <summary>
+/// The two wallets of the player.
+/// </summary>
+public enum CurrencyType
+{
+    Coins,
+    Diamonds
+}

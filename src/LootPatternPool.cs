@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Pool of coin patterns with one shared static instance.
+/// </summary>
+public class LootPatternPool : AbstractPool<Transform>
+{
+    public static bool hasInstance = false;
+    public static LootPatternPool instance = null;
+
+    /// <summary>
+    /// The first enabled pool becomes the static instance; hasInstance then tracks whether base
+    /// initialization finished.
+    /// </summary>
+    protected override void OnEnabled()
+    {
+        if (!hasInstance)
+        {
+            instance = this;
+            hasInstance = true;
+            base.OnEnabled();
+            hasInstance = initialized;
+        }
+        else
+        {
+            hasInstance = initialized;
+            base.OnEnabled();
+        }
+    }
+}
