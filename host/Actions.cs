@@ -75,22 +75,24 @@ public static class Actions
 
     public static void Click(GameObject go, string method = null, string arg = null)
     {
-        Button button = go.GetComponent<Button>();
-        if (button != null && method == null)
+        if (method == null)
         {
-            if (!button.IsInteractable())
+            // A button (itself a click handler) takes the click only while interactable.
+            IPointerClickHandler handler = go.GetComponent<IPointerClickHandler>();
+            Button button = go.GetComponent<Button>();
+            if (handler == null || (button != null && !button.IsInteractable()))
             {
-                Console.WriteLine(go.name + " is not interactable");
-            }
-            button.OnPointerClick(new PointerEventData(EventSystem.current));
-        }
-        else if (method != null)
-        {
-            if (arg == null)
-            {
-                go.SendMessage(method);
+                Console.WriteLine(go.name + (handler == null ? " takes no click" : " is not interactable"));
                 return;
             }
+            handler.OnPointerClick(new PointerEventData(EventSystem.current));
+        }
+        else if (arg == null)
+        {
+            go.SendMessage(method);
+        }
+        else
+        {
             // The argument takes the type of the receiving method's parameter.
             foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>())
             {
@@ -109,16 +111,6 @@ public static class Actions
             }
             Console.WriteLine(go.name + " has no method " + method + " taking one argument");
         }
-        else
-        {
-            IPointerClickHandler handler = go.GetComponent<IPointerClickHandler>();
-            if (handler == null)
-            {
-                Console.WriteLine(go.name + " takes no click");
-                return;
-            }
-            handler.OnPointerClick(new PointerEventData(EventSystem.current));
-        }
     }
 
     /// <summary>
@@ -127,9 +119,9 @@ public static class Actions
     /// </summary>
     public static void Drive(float x, float z)
     {
-        if (VehicleHealth.Instance == null)
+        if (VehicleHealth.Instance == null || !VehicleHealth.Instance.Car.isStarted)
         {
-            Console.WriteLine("no car in this scene");
+            Console.WriteLine("no running car to drive");
             return;
         }
         Transform car = VehicleHealth.Instance.transform;
@@ -177,17 +169,55 @@ public static class Actions
                 sb.AppendLine("  " + ui.name + ": slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
             }
         }
+        if (VehicleHealth.Instance != null)
+        {
+            Map(sb, VehicleHealth.Instance.transform.position);
+        }
         return sb.ToString();
     }
 
-    // Hidden by a faded-out group or a switched-off canvas above it.
+    /// <summary>
+    /// The city around the car, as the minimap shows it: the blocks with their exits, the missions,
+    /// pickups and survivors, and the zombies out.
+    /// </summary>
+    static void Map(StringBuilder sb, Vector3 car)
+    {
+        sb.AppendLine("  car at " + Where(car) + (VehicleHealth.Instance.isAlive ? "" : " (wrecked)"));
+        foreach (CityBlock block in UnityEngine.Object.FindObjectsOfType<CityBlock>())
+        {
+            sb.AppendLine("  block at " + Where(block.transform.position) + " exits " + string.Join(" ", block.exitDirections.Keys)
+                + (block == CityManager.Instance.currentBlock ? " (car here)" : ""));
+        }
+        foreach (MonoBehaviour thing in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+        {
+            if (thing is BaseMission || thing is DeliverCollision)
+            {
+                sb.AppendLine("  " + thing.name + " at " + Where(thing.transform.position));
+            }
+        }
+        int zombies = 0;
+        float nearest = float.MaxValue;
+        foreach (BaseZombie zombie in UnityEngine.Object.FindObjectsOfType<BaseZombie>())
+        {
+            zombies++;
+            nearest = Mathf.Min(nearest, Vector3.Distance(car, zombie.transform.position));
+        }
+        sb.AppendLine("  zombies out: " + zombies + (zombies > 0 ? ", nearest " + Mathf.RoundToInt(nearest) + " away" : ""));
+    }
+
+    static string Where(Vector3 p)
+    {
+        return "(" + Mathf.RoundToInt(p.x) + ", " + Mathf.RoundToInt(p.z) + ")";
+    }
+
+    // Hidden by a faded-out group, a switched-off canvas or a world canvas whose camera is off.
     static bool Shown(Component c)
     {
         for (Transform t = c.transform; t != null; t = t.parent)
         {
             CanvasGroup g = t.GetComponent<CanvasGroup>();
             Canvas canvas = t.GetComponent<Canvas>();
-            if ((g != null && g.alpha <= 0.01f) || (canvas != null && !canvas.enabled))
+            if ((g != null && g.alpha <= 0.01f) || (canvas != null && (!canvas.enabled || (canvas.worldCamera != null && !canvas.worldCamera.enabled))))
             {
                 return false;
             }

@@ -14,7 +14,7 @@ public class BaseMission : MonoBehaviour
     public string missionTitle;
     public string eventPointName;
     public bool missionCompleted;
-    public bool showIndicator;
+    public bool showIndicator = true;
 
     /// <summary>
     /// Told true on success and false on failure. A plain delegate, so subclasses may invoke it.
@@ -33,10 +33,12 @@ public class BaseMission : MonoBehaviour
     }
 
     /// <summary>
-    /// The player entered the mission's block.
+    /// The player entered the mission's block: unless turned off, the mission gets its world label.
     /// </summary>
     public virtual void OnPlayerAtMissionArea()
     {
+        if (showIndicator && uiIndicator == null)
+            DisplayWorldIndicator(missionData.MissionType, transform.position);
     }
 
     public virtual void OnPlayerLeftMissionArea()

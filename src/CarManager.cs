@@ -11,10 +11,10 @@ public class CarManager : MonoBehaviour
     {
         get
         {
-            // Made on first use, so neither the garage nor the stage needs one in the scene.
+            // Made on first use when the scene has none (the garage needs none).
             if (_instance == null)
             {
-                _instance = new GameObject("CarManager").AddComponent<CarManager>();
+                _instance = FindObjectOfType<CarManager>() ?? new GameObject("CarManager").AddComponent<CarManager>();
             }
             return _instance;
         }

@@ -104,14 +104,22 @@ public class CityManager : MonoBehaviour
                 RemoveBlock(b);
         }
 
-        if (block.isMissionBlock)
+        if (HasLiveMission(block))
             block.blockMission.OnPlayerAtMissionArea();
     }
 
     private void OnPlayerExitedBlock(CityBlock block)
     {
-        if (block.isMissionBlock)
+        if (HasLiveMission(block))
             block.blockMission.OnPlayerLeftMissionArea();
+    }
+
+    /// <summary>
+    /// A finished mission switches itself off and is told nothing more.
+    /// </summary>
+    private bool HasLiveMission(CityBlock block)
+    {
+        return block.isMissionBlock && block.blockMission.gameObject.activeSelf;
     }
 
     private void RemoveBlock(CityBlock block)

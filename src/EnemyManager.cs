@@ -38,8 +38,8 @@ public class EnemyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only living zombies take damage. A kill counts, scores times the multiplier, drops coins at
-    /// the loot chance (percent) and queues the zombie again at the player's block.
+    /// Only living zombies take damage. A kill counts, queues the zombie again at the player's
+    /// block, scores times the multiplier and drops coins at the loot chance (percent).
     /// </summary>
     public void HitZombie(GameObject enemy, float damage, DamageType type)
     {
@@ -48,10 +48,10 @@ public class EnemyManager : MonoBehaviour
             return;
 
         killCounter++;
+        currentCityBlock.RespawnZombie(zombie);
         UIManager.Instance.UpdateScore(killScore * UIManager.Instance.scoreMultiplier);
         if (Random.Range(0f, 100f) < LootManager.Instance.lootChance)
             LootManager.Instance.AddCoins(lootCoins);
-        currentCityBlock.RespawnZombie(zombie);
     }
 
     public void KillAllZombies()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
@@ -47,14 +48,19 @@ public class StageSelectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes "Stage N" (1-based); a number past the last stage opens the last one. Ignored while
-    /// the player is walking.
+    /// Takes "Stage N" (1-based); a number past the last stage opens the last one. A click while
+    /// the player is walking waits for the walk to end.
     /// </summary>
     public void OnClickStage(string stageName)
     {
-        if (stageArea.isPlayerMoving)
+        StartCoroutine(ClickStage(stageName));
+    }
+
+    private IEnumerator ClickStage(string stageName)
+    {
+        while (stageArea.isPlayerMoving)
         {
-            return;
+            yield return null;
         }
         currentStage = Mathf.Clamp(Convert.ToInt32(stageName.Remove(0, 6)) - 1, 0, stages.Count - 1);
         StageData stage = stages[currentStage];

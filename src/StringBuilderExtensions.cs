@@ -1,10 +1,10 @@
 using System.Text;
 
+/// <summary>
+/// Reads a StringBuilder's text.
+/// </summary>
 public static class StringBuilderExtensions
 {
-    /// <summary>
-    /// The builder's current text.
-    /// </summary>
     public static string GarbageFreeString(this StringBuilder sb)
     {
         return sb.ToString();

@@ -51,7 +51,8 @@ public class VehicleHealth : MonoBehaviour
             Stop();
             if (GameEventManager.Instance.OnCarEnd != null)
                 GameEventManager.Instance.OnCarEnd();
-            GameManager.Instance.StageFinished();
+            // A wrecked car (the airstrike too) ends the stage as failed.
+            UIManager.Instance.ShowGameOver(false);
         }
     }
 

@@ -25,12 +25,14 @@ public class static_audiomanager : MonoBehaviour
     private Dictionary<string, AudioSource> clips = new Dictionary<string, AudioSource>();
     private Dictionary<string, AudioClipType> clipTypes = new Dictionary<string, AudioClipType>();
     // Volume per AudioClipType, also given to clips loaded later.
-    private float[] volumes = { 1f, 1f };
+    private float[] volumes;
 
     private void Awake()
     {
         _instance = this;
         DontDestroyOnLoad(gameObject);
+        // The volumes last saved by the settings; full when never set.
+        volumes = new[] { PlayerPrefs.GetFloat("BGM", 1f), PlayerPrefs.GetFloat("SFX", 1f) };
     }
 
     public void LoadAudioClips(string[] paths, AudioClipType type)

@@ -117,7 +117,8 @@ namespace UnityEngine
             LoadPending();
         }
 
-        /// Destroys every object and clears time, input, scheduled work and registered resources.
+        /// Destroys every object (without messages) and clears time, input, scheduled work, the loaded
+        /// level and registered resources; registered scenes stay.
         /// A given path becomes PlayerPrefs.FilePath; PlayerPrefs are read again from the file.
         public static void Reset(string playerPrefsPath = null)
         {

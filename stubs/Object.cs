@@ -26,17 +26,13 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
 
         // Instantiate
-        public static Object Instantiate(Object original) => Clone(original, null, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, default, default);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, default, default);
+        public static Object Instantiate(Object original) => Clone(original, false, default, default);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, false, default, default);
 
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-        static Object Clone(Object original, Transform parent, bool posed, Vector3 position, Quaternion rotation)
+        static Object Clone(Object original, bool posed, Vector3 position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -56,12 +52,8 @@ namespace UnityEngine
                 foreach (var pair in map)
                     if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
                 go.name = src.name + "(Clone)";
-                if (parent != null) go.transform.SetParent(parent, false);
-                if (posed || parent == null)
-                {
-                    go.transform.position = posed ? position : src.transform.position;
-                    go.transform.rotation = posed ? rotation : src.transform.rotation;
-                }
+                go.transform.position = posed ? position : src.transform.position;
+                go.transform.rotation = posed ? rotation : src.transform.rotation;
             }
             finally { Engine.hold--; }
             Engine.Refresh(go);
@@ -153,7 +145,6 @@ namespace UnityEngine
             return null;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type) => new List<Object>(Find(type)).ToArray();
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             var found = new List<T>();

@@ -29,7 +29,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
     public struct RaycastHit
@@ -37,8 +36,6 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 point, normal;
         public float distance;
-        public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public class Collider : Component
@@ -90,21 +87,17 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true;
-        public float mass = 1f;
+        public Vector3 velocity;
+        public bool isKinematic;
         bool sleeping;
         public void Sleep() { sleeping = true; }
         public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() => sleeping;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct LayerMask

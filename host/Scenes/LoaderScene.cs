@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using static Scenes;
@@ -35,8 +34,8 @@ public static class LoaderScene
         Transform t = canvas.transform;
 
         GameObject navigationBar = Make("NavigationBar", t).Off();
-        GameObject shade = Make("Shade", t, typeof(Image));
-        shade.AddComponent<CanvasGroup>().alpha = 0f;
+        CanvasGroup shade = Group("Shade", t, 0f);
+        shade.gameObject.AddComponent<Image>();
         CanvasGroup middleText = Group("MiddleText", t, 0f);
         Label("MiddleTextLabel", middleText.transform, "FREE GIFT");
         CanvasGroup loading = Group("LoadingScreen", t, 0f);
@@ -54,7 +53,7 @@ public static class LoaderScene
             "levelText", Label("Level", navigationBar.transform),
             "navigationBar", navigationBar,
             "navigationBarBack", Make("NavigationBarBack", t, typeof(Image)).Off(),
-            "shade", shade.GetComponent<CanvasGroup>(),
+            "shade", shade,
             "middleText", middleText,
             "buttonBlocker", Make("ButtonBlocker", t, typeof(Image)).Off());
         return t;
@@ -89,12 +88,8 @@ public static class LoaderScene
         RewardPanel panel = Make<RewardPanel>("RewardPanel", cameraCanvas.transform);
         RewardsManager rewards = Set(panel.gameObject.AddComponent<RewardsManager>(), "countText", Label("RewardCount", panel.transform));
         panel._rewardManager = rewards;
-        RewardPool pool = Make<RewardPool>("RewardPool", cameraCanvas.transform);
-        pool.prefabs = new[] { Prefab("RewardItem", typeof(Image)) };
-        pool.defaultBuffer = 5;
-        pool.manualInitialize = true;
         cameraCanvas.rewardPanel = panel;
-        cameraCanvas.rewardPool = pool;
+        cameraCanvas.rewardPool = Pool<RewardPool>(cameraCanvas.gameObject, 5, Prefab("RewardItem", typeof(Image)));
         Set(canvas.gameObject.AddComponent<OnCameraManager>(), "cameraCanvas", cameraCanvas, "buttons", new Button[0]);
     }
 
@@ -125,10 +120,10 @@ public static class LoaderScene
         return master;
     }
 
-    static void Pool<T>(GameObject holder, int buffer, params GameObject[] prefabs) where T : Component
+    // Filled by hand (the loader), not when first enabled.
+    static T Pool<T>(GameObject holder, int buffer, params GameObject[] prefabs) where T : Component
     {
-        T pool = Make<T>(typeof(T).Name, holder.transform);
-        Set(pool, "prefabs", prefabs, "defaultBuffer", buffer, "manualInitialize", true);
+        return Set(Make<T>(typeof(T).Name, holder.transform), "prefabs", prefabs, "defaultBuffer", buffer, "manualInitialize", true);
     }
 
     static GameObject Particle(string name)
@@ -147,6 +142,7 @@ public static class LoaderScene
     static GameObject ProgressUi(GameObject go)
     {
         Image ring = Img("Ring", go.transform);
+        ring.gameObject.SetActive(false);
         Set(go.AddComponent<WorldProgressUI>(), "_image", Img("RingFill", ring.transform, 0f), "_imageParent", ring);
         return go;
     }

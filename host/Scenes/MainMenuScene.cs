@@ -33,7 +33,7 @@ public static class MainMenuScene
         Btn("Back", stageUi.transform, () => popup.Hide(true));
         Btn("Menu", stageUi.transform, popup.GoToMenu);
 
-        StageArea area = Map();
+        StageArea area = Map(worldCamera.buttonCam, popup);
         Set(Make<CameraHolder>("CameraHolder", null),
             "worldCamera", worldCamera,
             "mainCamera", mainCamera,
@@ -68,10 +68,10 @@ public static class MainMenuScene
     }
 
     /// <summary>
-    /// The stage area: child 0 the stage points, child 1 the world canvas, the walking player and
-    /// the road (a Bezier curve) the player walks along.
+    /// The stage area: child 0 the stage points, child 1 the world canvas (stage buttons), the road
+    /// (a Bezier curve) and the player walking along it.
     /// </summary>
-    static StageArea Map()
+    static StageArea Map(Camera buttonCamera, StageSelectPopup popup)
     {
         GameObject go = Make("StageArea", null);
         int[] pathIndex = { 2, 5, 8, 11 };
@@ -82,9 +82,12 @@ public static class MainMenuScene
         {
             indexer.points[i] = Make("StagePoint" + (i + 1), indexer.transform).At(pathIndex[i] * 4f + 12f, 0f, 0f).transform;
         }
+        // Drawn by the map's button camera, so only seen on the map.
         Canvas worldCanvas = Canvas("WorldCanvas", go.transform);
+        worldCanvas.worldCamera = buttonCamera;
         Make("StageButtons", worldCanvas.transform);
-        Button areaButton = Btn("AreaButton", worldCanvas.transform);
+        // Shown once a stage is picked: back to the whole area.
+        Button areaButton = Btn("AreaButton", worldCanvas.transform, () => popup.Hide());
         areaButton.gameObject.SetActive(false);
 
         BezierCurve road = Make<BezierCurve>("RoadPath", go.transform);
@@ -124,7 +127,7 @@ public static class MainMenuScene
         var stars = new List<GameObject>();
         for (int i = 1; i <= 3; i++)
         {
-            stars.Add(Label("Star" + i, go.transform, "*").gameObject);
+            stars.Add(Label("Star" + i, go.transform, "*").gameObject.Off());
         }
         StageSelectPopup popup = go.AddComponent<StageSelectPopup>();
         Set(popup,

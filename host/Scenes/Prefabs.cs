@@ -88,11 +88,12 @@ public static class Prefabs
         GameObject go = Prefab("CenterBlock", typeof(BlockMissionManager), typeof(CityBlockSettings));
         Box(Make("RoadNS", go.transform), new Vector3(8f, 1f, BlockSize - 4f), false, 16);
         Box(Make("RoadEW", go.transform), new Vector3(BlockSize - 4f, 1f, 8f), false, 16);
-        foreach (string group in new[] { "PickupPoints", "DefendPoints", "DeliveryPoints", "RampagePoints", "RampPoints", "LootPoints" })
+        string[] groups = { "PickupPoints", "DefendPoints", "DeliveryPoints", "RampagePoints", "RampPoints", "LootPoints" };
+        for (int i = 0; i < groups.Length; i++)
         {
-            Transform g = Make(group, go.transform).transform;
-            Make(group + "1", g).At(12f, 0f, 12f);
-            Make(group + "2", g).At(-12f, 0f, -12f);
+            Transform g = Make(groups[i], go.transform).transform;
+            Make(groups[i] + "1", g).At(14f, 0f, 4f * i - 10f);
+            Make(groups[i] + "2", g).At(-14f, 0f, 10f - 4f * i);
         }
         Transform spawns = Make("SpawnPoints", go.transform).transform;
         var spawnPoints = new List<SpawnPoint>
