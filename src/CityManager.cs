@@ -71,7 +71,8 @@ public class CityManager : MonoBehaviour
         block.parentBlock = parent;
         block.entranceIndex = exitIndex;
         block.playerEnteredBlock += OnPlayerEnteredBlock;
-        block.playerExitedBlock += OnPlayerExitedBlock;
+        block.playerEnteredMissionBlock += OnPlayerEnteredMissionBlock;
+        block.playerExitedMissionBlock += OnPlayerExitedMissionBlock;
         blockList.Add(block);
         blocksLeft--;
 
@@ -103,29 +104,26 @@ public class CityManager : MonoBehaviour
             if (b != block && b != block.parentBlock && b.parentBlock != block && !b.isMissionBlock)
                 RemoveBlock(b);
         }
+    }
 
-        if (HasLiveMission(block))
+    // A finished mission switches itself off and is told nothing more.
+    private void OnPlayerEnteredMissionBlock(CityBlock block)
+    {
+        if (block.blockMission.gameObject.activeSelf)
             block.blockMission.OnPlayerAtMissionArea();
     }
 
-    private void OnPlayerExitedBlock(CityBlock block)
+    private void OnPlayerExitedMissionBlock(CityBlock block)
     {
-        if (HasLiveMission(block))
+        if (block.blockMission.gameObject.activeSelf)
             block.blockMission.OnPlayerLeftMissionArea();
-    }
-
-    /// <summary>
-    /// A finished mission switches itself off and is told nothing more.
-    /// </summary>
-    private bool HasLiveMission(CityBlock block)
-    {
-        return block.isMissionBlock && block.blockMission.gameObject.activeSelf;
     }
 
     private void RemoveBlock(CityBlock block)
     {
         block.playerEnteredBlock -= OnPlayerEnteredBlock;
-        block.playerExitedBlock -= OnPlayerExitedBlock;
+        block.playerEnteredMissionBlock -= OnPlayerEnteredMissionBlock;
+        block.playerExitedMissionBlock -= OnPlayerExitedMissionBlock;
         blockList.Remove(block);
         if (block.parentBlock != null)
             block.parentBlock.childBlocks.Remove(block);

@@ -52,6 +52,7 @@ public class OnScreenManager : MonoBehaviour
     public void InitializeCanvas()
     {
         canvas.enabled = true;
+        SetCoin(CurrencyManager.GetPlayerCurrencyAmount(CurrencyType.Coins));
     }
 
     public void SetInfoBox(string title, string description, string pages, bool show, float duration)
