@@ -249,7 +249,7 @@ public abstract class AbstractPool<T> : MonoBehaviour
 					pooledObjects[i][j].priority++;
 					if (pooledObjects[i][j].priority > maxBuffer)
 					{
-						pooledObjects[i][j].priority = 0;
+						pooledObjects[i][j].priority = 1;
   						unit = pooledObjects[i][j].component;
 						if (!hardPool)
 						{

@@ -10,7 +10,7 @@ public class BezierCurve : MonoBehaviour
     public Vector3[] points;
 
     /// <summary>
-    /// The point at t (0..1) of the segment that ends at point index offset.
+    /// The point at t (0..1) of the segment that starts at point index offset.
     /// </summary>
     public Vector3 GetPoint(int offset, float t)
     {
@@ -28,7 +28,7 @@ public class BezierCurve : MonoBehaviour
     private Vector3[] Reduce(int offset, float t)
     {
         Vector3[] p = new Vector3[bearing + 1];
-        System.Array.Copy(points, offset - bearing, p, 0, bearing + 1);
+        System.Array.Copy(points, offset, p, 0, bearing + 1);
         for (int k = bearing; k > 1; k--)
         {
             for (int i = 0; i < k; i++)

@@ -25,6 +25,13 @@ public class BlockSpawnerController : MonoBehaviour
     bool limitedSpawning = false;
 
     public Transform player;
+
+    // Joined on waking, so a block pooled again before its first frame still clears its loot.
+    void Awake()
+    {
+        OnPool += blockMissionManager.OnPool;
+    }
+
     // Use this for initialization
     public void Start()
     {
@@ -32,7 +39,6 @@ public class BlockSpawnerController : MonoBehaviour
         {
             sp.zombieSpawned += OnZombieSpawned;
         }
-        OnPool += blockMissionManager.OnPool;
     }
 
     public void SetWaypointNodes(GameObject _startNode, GameObject _endNode)

@@ -183,31 +183,18 @@ public class DeliverMission : BaseMission {
     }
 
     /// <summary>
-    /// Walks up the parentBlock chain from the current block, at most once per block, until it
-    /// finds a block holding a delivery point, then sets path and indicator to that point.
+    /// Sets path and indicator to the next delivery point left. The points lie on any other block,
+    /// not only on the current block's parent chain, so they are taken from the placed points.
     /// </summary>
     void ShowDirection()
     {
-        CityBlock parentBlock = CityManager.Instance.currentBlock;
-        for (int i = 0; i < cityBlocks.Count; i++)
+        foreach (KeyValuePair<Transform, CityBlock> point in deliveryDictionary)
         {
-            CityBlock p = parentBlock.parentBlock;
-            if (p != null)
-            {
-                if (!deliveryDictionary.ContainsValue(p))
-                {
-                    parentBlock = p;
-                }
-                else
-                {
-                    Transform deliveryPoint = deliveryDictionary.Where(j => j.Value == p).FirstOrDefault().Key.transform;
-                    CityManager.Instance.mainMissionBlock = p;
-                    GameManager.Instance.StopPathDrawing();
-                    GameManager.Instance.InitializePathDrawer(deliveryPoint);                   
-                    DisplayWorldIndicator("Delivery Point", deliveryPoint.position);
-                    break;
-                }
-            }
+            CityManager.Instance.mainMissionBlock = point.Value;
+            GameManager.Instance.StopPathDrawing();
+            GameManager.Instance.InitializePathDrawer(point.Key);
+            DisplayWorldIndicator("Delivery Point", point.Key.position);
+            break;
         }
     }
 

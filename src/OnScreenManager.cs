@@ -84,7 +84,8 @@ public class OnScreenManager : MonoBehaviour
     private void ShowBox(InfoBox box, bool show, float duration)
     {
         if (show) box.gameObject.SetActive(true);
-        box.IsShown(show, duration);
+        // A box already hidden stays hidden; its fade could not start on an inactive object.
+        if (show || box.gameObject.activeInHierarchy) box.IsShown(show, duration);
     }
 
     public void SetCoin(int coins)

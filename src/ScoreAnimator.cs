@@ -56,16 +56,13 @@ public class ScoreAnimator : MonoBehaviour {
         if (displayScore < score) {
             zeroText.transform.localScale = Vector3.Lerp(zeroText.transform.localScale, Vector3.one * 1.35f, lerpRate * 2f);
             displayScore = Mathf.Min(displayScore + growthRate, score);
+            SetLabels(displayScore.ToString());
             waitScaledown = 0;
         } else if (displayScore >= score) {
             if (waitScaledown > 0.5f)
                 zeroText.transform.localScale = Vector3.Lerp(zeroText.transform.localScale, Vector3.one, lerpRate);
         }
         waitScaledown += Time.deltaTime;
-
-        if (displayScore != score) {
-            SetLabels(displayScore.ToString());
-        }
 
 
         if (displayMultiplier != multiplier) {

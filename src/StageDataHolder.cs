@@ -20,6 +20,12 @@ public class StageDataHolder : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
+    // Each stage, a retry too, starts without the rewards of the last one.
+    private void OnLevelWasLoaded(int level)
+    {
+        totalReward = 0;
+    }
+
     public void SetDatas(StageData stageData, List<MissionsData> missions, List<ZombieData> zombies)
     {
         StageData = stageData;

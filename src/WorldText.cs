@@ -55,6 +55,8 @@ public class WorldText : MonoBehaviour
 
     public void ShowString(string text, Vector3 position, Transform lookAt)
     {
+        if (!gameObject.activeSelf)
+            gameObject.SetActive(true);
         _uiText.enabled = true;
         _uiCopyText.enabled = true;
         _uiText.text = text.ToUpper();

@@ -17,7 +17,7 @@ public static class TestGame
 
     public static void Start(string scene = null)
     {
-        string prefs = Path.Combine(Path.GetTempPath(), "zc-test-prefs.json");
+        string prefs = Path.Combine(Path.GetTempPath(), $"zc-test-prefs-{Environment.ProcessId}.json");
         File.Delete(prefs);
         Engine.Reset(prefs);
         ClearStatics();
@@ -41,7 +41,7 @@ public static class TestGame
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 if (f.IsLiteral || f.IsInitOnly) continue;
-                if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+                if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType == t) f.SetValue(null, null);
                 else if (f.Name == "hasInstance") f.SetValue(null, false);
             }
         }

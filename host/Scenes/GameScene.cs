@@ -17,7 +17,6 @@ public static class GameScene
     {
         Audio();
         Make("GameEventManager", null, typeof(GameEventManager));
-        Make<LootManager>("LootManager", null).lootChance = 20f;
         Make("CityManager", null, typeof(CityManager));
         Set(Make<BlockFactory>("BlockFactory", null),
             "cityBlockPrefab", Prefabs.CityBlock.GetComponent<CityBlock>(),
@@ -103,6 +102,8 @@ public static class GameScene
         GameObject car = Make("PlayerCar", null, typeof(Rigidbody), typeof(MeshRenderer), typeof(Car), typeof(VehicleHealth), typeof(MissionNavigator));
         car.tag = "Player";
         Box(car, new Vector3(2f, 1.5f, 4f), false);
+        // Takes the coins the car drives through.
+        car.AddComponent<LootManager>().lootChance = 20f;
         Ball(Make("EnemyDetector", car.transform, typeof(EnemyDetector)), 2f, true);
 
         GameObject laser = Make("Laser", car.transform, typeof(MeshRenderer)).At(0f, 1f, 0f);

@@ -178,7 +178,9 @@ public static class Prefabs
         GameObject go = Prefab("CoinPattern");
         for (int i = 0; i < 5; i++)
         {
-            Make("Coin", go.transform).At(0f, 0f, i * 2f);
+            GameObject coin = Make("Coin", go.transform).At(0f, 0f, i * 2f);
+            coin.tag = "Coin";
+            Ball(coin, 0.5f, true);
         }
         return go;
     }

@@ -64,7 +64,7 @@ namespace S3_Particles.Extras
             p.startSpeed = startSpeed;
             p.startSize = startSize;
             p.startColor = startColor;
-            p.loop = isLooping;
+/*mut*/
 
             p.Play();
         }

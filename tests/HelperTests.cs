@@ -1,0 +1,386 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using UnityStandardAssets.SceneUtils;
+using Xunit;
+using static Scenes;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The pooled particles and the small UI, scene and camera components, each on objects as a scene
+/// holds them.
+/// </summary>
+public class HelperTests
+{
+    // A scene of its own, built as the host builds one, so every field is set before Awake.
+    static void Scene(Action build)
+    {
+        TestGame.Start();
+        Engine.RegisterScene("Helpers", build);
+        Engine.LoadScene("Helpers");
+        Engine.Frame();
+    }
+
+    static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+    // Takes the messages the components send to other objects.
+    class Receiver : MonoBehaviour
+    {
+        public string got;
+        void Action() { got = "Action"; }
+        void SetTarget(Transform t) { got = t.name; }
+    }
+
+    [Fact]
+    public void ParticlesPlayByNameWithTheirSettingsAndAnUnknownNamePlaysNothing()
+    {
+        TestGame.Start("Loader");
+        TestGame.Run(15f);
+        ParticleManager particles = ParticleManager.instance;
+        Transform holder = new GameObject("Holder").transform;
+        particles.Play("Nuke", new Vector3(1f, 2f, 3f), Quaternion.Euler(0f, 90f, 0f), holder);
+        ParticleSystem nuke = holder.GetComponentInChildren<ParticleSystem>();
+        Assert.Equal("Nuke", nuke.name);
+        Assert.True(nuke.isPlaying);
+        Assert.Equal(new Vector3(1f, 2f, 3f), nuke.transform.position);
+        Assert.True(Quaternion.Euler(0f, 90f, 0f) == nuke.transform.rotation);
+
+        particles.extra.Play("AirStrike", Vector3.zero, Quaternion.identity, holder, 3f, 2f, Color.red, false);
+        ParticleSystem air = holder.Find("AirStrike").GetComponent<ParticleSystem>();
+        Assert.Equal((3f, 2f, Color.red, false, true), (air.startSpeed, air.startSize, air.startColor, air.loop, air.isPlaying));
+        particles.extra.Play("AirStrike", Vector3.zero, Quaternion.identity, null, 4f);
+        Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.startSpeed == 4f && p.startSize == 5f && p.startColor == Color.white && p.isPlaying);
+
+        particles.extra.PlayScaled("PickupWave", holder, holder, Vector3.one * 2f, Vector3.up, true, 0.5f);
+        ParticleSystem wave = holder.Find("PickupWave").GetComponent<ParticleSystem>();
+        Assert.Equal((Vector3.one * 2f, Vector3.up, 0.5f, true), (wave.transform.localScale, wave.transform.localPosition, wave.startDelay, wave.isPlaying));
+
+        particles.play2D.OnWorld("FlashPoint2D", new Vector3(5f, 0f, 0f), true, 20);
+        Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "FlashPoint2D" && p.gameObject.layer == 5 && p.startSize == 20f && p.isPlaying);
+
+        int playing = Object.FindObjectsOfType<ParticleSystem>().Count(p => p.isPlaying);
+        particles.Play("Unknown", holder);
+        particles.extra.Play("Unknown", Vector3.zero, Quaternion.identity, null, 1f);
+        particles.play2D.OnWorld("Unknown", Vector3.zero, true, 1);
+        Assert.Equal(playing, Object.FindObjectsOfType<ParticleSystem>().Count(p => p.isPlaying));
+        TestGame.AssertNoErrors();
+    }
+
+    static void UiScene()
+    {
+        Scene(() =>
+        {
+            Cam("Camera", null, "MainCamera").transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+            Set(Make<Bar>("Bar", null), "statSlider", Make<Slider>("Stat", null));
+            Group("Fader", null, 0f).gameObject.AddComponent<GUIFadeScript>();
+            Group("Box", null, 0f).gameObject.AddComponent<InfoBox>();
+            Make("OnScreen", null, typeof(OnScreenManager));
+            Make<CanvasAlpha>("Alpha", null, typeof(CanvasRenderer)).GetComponent<CanvasRenderer>().SetAlpha(0f);
+            Make("FPS", null, typeof(FPSDisplay));
+            ImageDictionary icons = Make<ImageDictionary>("Icons", null);
+            Img("Coins", icons.transform);
+            Img("Defend", icons.transform);
+            Img("Fill", Make("HpBar", null, typeof(HpBar)).transform);
+            CameraSwitch cameras = Make<CameraSwitch>("Switch", null);
+            cameras.objects = new[] { Make("Front", null), Make("Back", null).Off(), Make("Top", null).Off() };
+            cameras.text = Label("CameraName", null);
+            Image ring = Img("Ring", Make("Progress", null).transform);
+            ring.gameObject.SetActive(false);
+            Set(ring.transform.parent.gameObject.AddComponent<WorldProgressUI>(), "_image", Img("RingFill", ring.transform, 0f), "_imageParent", ring);
+            GameObject quest = Make("Quest", null);
+            Img("Icon", Make("IconFrame", quest.transform).transform);
+            Label("Description", quest.transform);
+            Set(quest.AddComponent<StageQuestUI>(), "count", Label("Count", quest.transform), "rampageIcon", Img("RampageIcon", quest.transform),
+                "coinIcon", Img("CoinIcon", quest.transform), "rescueIcon", Img("RescueIcon", quest.transform), "defendIcon", Img("DefendIcon", quest.transform));
+        });
+    }
+
+    [Fact]
+    public void UiHelpersTweenFadeAndShowInRealTime()
+    {
+        UiScene();
+        Slider stat = Find<Slider>("Stat");
+        Find<Bar>("Bar").Animate(0.8f);
+        TestGame.Run(0.3f);
+        Assert.Equal(0.8f, stat.value, 2);
+        // A second call within 0.2 s is ignored.
+        Find<Bar>("Bar").Animate(0.5f);
+        Find<Bar>("Bar").Animate(0.2f);
+        TestGame.Run(0.3f);
+        Assert.Equal(0.5f, stat.value, 2);
+
+        Find<GUIFadeScript>("Fader").FadeIn(2f);
+        TestGame.Run(0.6f);
+        Assert.True(Find<CanvasGroup>("Fader").alpha >= 1f);
+        Find<GUIFadeScript>("Fader").FadeOut(2f);
+        TestGame.Run(0.6f);
+        Assert.True(Find<CanvasGroup>("Fader").alpha <= 0f);
+
+        InfoBox box = Find<InfoBox>("Box");
+        Time.timeScale = 0f;
+        box.IsShown(true, 0.5f);
+        TestGame.Run(0.6f);
+        Assert.Equal(1f, box.GetComponent<CanvasGroup>().alpha);
+        box.IsShown(false, 0.5f);
+        TestGame.Run(0.6f);
+        Assert.False(box.gameObject.activeSelf);
+        bool clicked = false;
+        OnScreenManager.instance.OnInfoBoxClick = () => clicked = true;
+        box.OnInfoBoxClick();
+        Assert.True(clicked);
+
+        Assert.Equal(1f, Find<CanvasRenderer>("Alpha").GetAlpha());
+        Find<FPSDisplay>("FPS").SendMessage("OnGUI");
+        TestGame.AssertNoErrors();
+    }
+
+    [Fact]
+    public void UiHelpersPickFollowAndSwitch()
+    {
+        UiScene();
+        ImageDictionary icons = Find<ImageDictionary>("Icons");
+        icons.PickImage("Defend");
+        Assert.Equal(new[] { false, true }, icons.GetComponentsInChildren<Image>(true).Select(i => i.gameObject.activeSelf));
+        icons.PickImage("None");
+        Assert.Empty(icons.GetComponentsInChildren<Image>());
+
+        HpBar hp = Find<HpBar>("HpBar");
+        hp.ChangeValue(0.4f);
+        Engine.Frame();
+        Assert.Equal(0.4f, hp.transform.GetChild(0).localScale.x);
+        Assert.True(Quaternion.LookRotation(-Camera.main.transform.forward, Camera.main.transform.up) == hp.transform.rotation);
+
+        CameraSwitch cameras = Find<CameraSwitch>("Switch");
+        Assert.Equal("Front", cameras.text.text);
+        cameras.NextCamera();
+        Assert.Equal(new[] { false, true, false }, cameras.objects.Select(o => o.activeSelf));
+        cameras.NextCamera();
+        cameras.NextCamera();
+        Assert.Equal(("Front", true), (cameras.text.text, cameras.objects[0].activeSelf));
+
+        WorldProgressUI progress = Find<WorldProgressUI>("Progress");
+        Transform target = Make("Target", null).At(3f, 0f, 4f).transform;
+        progress.SetParent(target);
+        progress.UpdateProgress(0.3f);
+        Engine.Frame();
+        Assert.Equal((target.position, 0.3f), (progress.transform.position, Find<Image>("RingFill").fillAmount));
+        progress.Reset(null);
+        Assert.Null(GameObject.Find("RingFill"));
+
+        Find<StageQuestUI>("Quest").SetStageQuestUIInfo(ZombieCityMissionType.Coins, "Collect 5 coins", 5, false);
+        Assert.Equal(("Collect 5 coins", Color.gray), (Find<Text>("Description").text, Find<Text>("Description").color));
+        Assert.Null(GameObject.Find("CoinIcon"));
+        TestGame.AssertNoErrors();
+    }
+
+    [Fact]
+    public void PreloadersUseTheirAssetsThenClearUp()
+    {
+        Sprite last = new Sprite();
+        Font font = new Font();
+        Scene(() =>
+        {
+            UIPreloader ui = Make<UIPreloader>("UIPreloader", null);
+            ui.preloaderText = Label("PreloadText", ui.transform);
+            ui.preloaderImage = Img("PreloadImage", ui.transform);
+            ui.spritesToLoad = new[] { new Sprite(), last };
+            ui.fontsToLoad = new[] { font };
+            Preloader preloader = Make<Preloader>("Preloader", null);
+            preloader.quad = Make<MeshRenderer>("Quad", preloader.transform);
+            preloader.materialsToLoad = new[] { Mat("First"), Mat("Last") };
+            preloader.preloaderCamera = Cam("PreloadCamera", null);
+            Make<EventSystemChecker>("Checker", null).eventSystem = Prefab("EventSystem", typeof(EventSystem));
+            Make<MenuSceneLoader>("MenuLoader", null).menuUI = Prefab("MenuUI");
+        });
+        Assert.Null(GameObject.Find("UIPreloader"));
+        Assert.Null(GameObject.Find("PreloadImage"));
+        Assert.Equal("Last", Find<MeshRenderer>("Quad").material.name);
+        Assert.Null(GameObject.Find("PreloadCamera"));
+        Assert.NotNull(GameObject.Find("MenuUI(Clone)"));
+        Engine.Frame();
+        Assert.Single(Object.FindObjectsOfType<EventSystem>());
+        TestGame.Run(5f);
+        Assert.Null(GameObject.Find("Quad"));
+        TestGame.AssertNoErrors();
+    }
+
+    [Fact]
+    public void LevelResetsAndTheSceneLoaderReloadTheScene()
+    {
+        Scene(() =>
+        {
+            Make("Reset", null, typeof(LevelReset), typeof(RCCResetScene));
+            Make("PauseMenu", Make("SceneLoader", null, typeof(SceneAndURLLoader)).transform, typeof(PauseMenu));
+        });
+        GameObject scene = GameObject.Find("Reset");
+        Actions.Click(scene);
+        Engine.Frame();
+        Assert.True(scene == null);
+
+        scene = GameObject.Find("Reset");
+        Input.PressKey(KeyCode.R);
+        TestGame.Run(0.1f);
+        Assert.True(scene == null);
+
+        scene = GameObject.Find("Reset");
+        Time.timeScale = 0f;
+        Find<SceneAndURLLoader>("SceneLoader").SceneLoad("Helpers");
+        Engine.Frame();
+        Assert.True(scene == null);
+        Assert.Equal(1f, Time.timeScale);
+        Find<SceneAndURLLoader>("SceneLoader").LoadURL("http://example.org");
+        Assert.Contains("OpenURL http://example.org", TestGame.Output);
+        TestGame.AssertNoErrors();
+    }
+    [Fact]
+    public void SceneHelpersSetUpTheirObjects()
+    {
+        Scene(() =>
+        {
+            Make("Sign", Make("Enabler", null, typeof(Enabler)).transform, typeof(MeshRenderer));
+            GameObject options = Make("Options", null);
+            for (int i = 0; i < 3; i++) Make("Option" + i, options.transform);
+            options.AddComponent<GetRandomChild>();
+            LightFlicker flicker = Make<LightFlicker>("Flicker", null, typeof(Light));
+            flicker.smoothFlicker = false;
+            (flicker.minFlicker, flicker.maxFlicker, flicker.updatePerSec) = (2f, 4f, 10f);
+            Make("NoLight", null, typeof(LightFlicker));
+            Rain rain = Make<Rain>("Rain", null);
+            (rain.lighter, rain.rainSheet) = (Make<MeshRenderer>("Lighter", rain.transform), Make<ParticleSystem>("Sheet", rain.transform));
+            (rain.onDurationMin, rain.onDurationMax, rain.offDurationMin, rain.offDurationMax) = (0.1f, 0.1f, 0.1f, 0.1f);
+            CreatePath path = Make<CreatePath>("Path", null);
+            (path.original, path.target) = (new[] { Make("From", null).At(1f, 0f, 2f) }, new[] { Make("To", null) });
+            StageZombie figure = Make<StageZombie>("Figure", null);
+            figure.zombieType = ZombieType.Brute;
+            foreach (string kind in new[] { "Brute", "Ranged", "Suicide", "Walker" }) Make<Animation>(kind, figure.transform).clip = new AnimationClip();
+            Make("Head", null, typeof(Animator), typeof(HeadForceAnimator));
+            Make("Sky", null, typeof(RotateCameraInEdit));
+            Make("Lot", null, typeof(BuildingLot));
+            Make("OldWorld", null, typeof(StageWorld));
+            Make("World", null, typeof(StageWorld));
+            Make("Optimizer", null, typeof(ParticleSystem), typeof(ParticleOptimizer));
+        });
+        Enabler enabler = Find<Enabler>("Enabler");
+        (enabler.value, enabler.isDirty) = (false, true);
+        Engine.Frame();
+        Assert.False(Find<MeshRenderer>("Sign").enabled);
+        Assert.False(enabler.isDirty);
+        Assert.Single(GameObject.Find("Options").GetComponentsInChildren<Transform>().Skip(1));
+
+        Light light = Find<Light>("Flicker");
+        float first = light.intensity;
+        TestGame.Run(0.2f);
+        Assert.InRange(light.intensity, 2f, 4f);
+        Assert.NotEqual(first, light.intensity);
+        Assert.False(Find<LightFlicker>("NoLight").enabled);
+
+        Rain rain = Find<Rain>("Rain");
+        rain.SetRain(true, true);
+        Assert.True(rain.rainSheet.isPlaying);
+        bool lit = rain.lighter.enabled;
+        TestGame.Run(0.1f);
+        Assert.NotEqual(lit, rain.lighter.enabled);
+        rain.SetRain(false);
+        Assert.False(rain.rainSheet.isPlaying || rain.isLightning);
+        rain.SetTargetParent(GameObject.Find("Sky").transform);
+        Assert.Equal((GameObject.Find("Sky").transform, Vector3.zero), (rain.transform.parent, rain.transform.localPosition));
+
+        Assert.Equal(new Vector3(1f, 0f, 2f), GameObject.Find("To").transform.position);
+        Assert.Null(GameObject.Find("From"));
+        Assert.Equal(new[] { "Brute" }, GameObject.Find("Figure").GetComponentsInChildren<Animation>().Select(a => a.name));
+        Assert.Equal(WrapMode.Loop, Find<Animation>("Brute").clip.wrapMode);
+        Assert.True(Find<Animator>("Head").GetBool("isShown"));
+        Quaternion sky = GameObject.Find("Sky").transform.rotation;
+        Engine.Frame();
+        Assert.True(sky * Quaternion.Euler(0f, 1f, 0f) == GameObject.Find("Sky").transform.rotation);
+
+        BuildingLot lot = Find<BuildingLot>("Lot");
+        GameObject building = Make("Building", null).At(5f, 0f, 5f);
+        lot.AssignBuildingToLot(building);
+        lot.AssignBuildingToLot(Make("Other", null));
+        Assert.Equal((lot.transform, Vector3.zero, null), (building.transform.parent, building.transform.localPosition, GameObject.Find("Other").transform.parent));
+        lot.RemoveBuildingFromLot();
+        Assert.True(building == null && !lot.hasBuilding);
+        Assert.Equal("World", StageWorld.instance.name);
+
+        ParticleSystem particle = Find<ParticleSystem>("Optimizer");
+        particle.SendMessage("OnBecameVisible");
+        Assert.True(particle.isPlaying && particle.time >= particle.startLifetime * 0.5f);
+        particle.SendMessage("OnBecameInvisible");
+        Assert.False(particle.isPlaying);
+        TestGame.AssertNoErrors();
+    }
+
+    [Fact]
+    public void CameraHelpersFollowTheCarAndActOnWhatTheyPointAt()
+    {
+        Scene(() =>
+        {
+            Cam("Camera", null, "MainCamera").gameObject.At(0f, 10f, 0f).transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+            Box(Make("Ground", null, typeof(Receiver)), new Vector3(20f, 1f, 20f), false);
+            Make("Target", null, typeof(PlaceTargetWithMouse)).GetComponent<PlaceTargetWithMouse>().setTargetOn = GameObject.Find("Ground");
+            Make("CameraTarget", Make("Car", null, typeof(Rigidbody)).transform, typeof(CarCameraTarget)).At(0f, 2f, 0f);
+            Make<RCCChildFixedCam>("FixedCam", null).player = Make("Player", null).At(10f, 0f, 0f).transform;
+            Make("EnterExit", null, typeof(RCCEnterExitCamera)).At(0f, 5f, -5f);
+            Box(Make("Door", null, typeof(Receiver)).At(0f, 5f, -3.5f), Vector3.one, false);
+        });
+        CarCameraTarget target = Find<CarCameraTarget>("CameraTarget");
+        target.InitializeCarCamera();
+        target.transform.parent.rotation = Quaternion.Euler(0f, 90f, 0f);
+        Find<Rigidbody>("Car").velocity = new Vector3(10f, 0f, 0f);
+        TestGame.Run(3f);
+        Assert.True(Quaternion.Euler(0f, 90f, 0f) == target.transform.rotation);
+        Assert.Equal(9f, target.transform.localPosition.z, 1);
+        Assert.Equal(65f, Camera.main.fieldOfView, 1);
+
+        Assert.True(Vector3.right == Find<Transform>("FixedCam").forward);
+
+        Input.PressKey(KeyCode.E);
+        TestGame.Run(0.1f);
+        Assert.Equal("Action", Find<Receiver>("Door").got);
+
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+        Input.SetMouseButton(0, true);
+        TestGame.Run(0.1f);
+        Assert.True(new Vector3(0f, 2f, 0f) == GameObject.Find("Target").transform.position);
+        Assert.Equal("Target", Find<Receiver>("Ground").got);
+        TestGame.AssertNoErrors();
+    }
+
+    [Fact]
+    public void TriggersReportThePlayerCarEnteringThem()
+    {
+        Scene(() =>
+        {
+            GameObject car = Make("Car", null, typeof(Rigidbody), typeof(Car), typeof(VehicleHealth));
+            car.tag = "Player";
+            Box(car, new Vector3(2f, 1.5f, 4f), false);
+            Ball(Make("Detector", car.transform, typeof(EnemyDetector)), 2f, true);
+            GameObject zombie = Make("Zombie", null).At(0f, 0f, -10f);
+            zombie.tag = "Enemy";
+            Ball(zombie, 0.5f, false);
+            Box(Make("Survivor", null, typeof(DeliverCollision)).At(0f, 0f, 10f), Vector3.one * 2f, true);
+            Box(Make("Checker", null, typeof(RampChecker)).At(0f, 0f, 20f), Vector3.one * 2f, true);
+        });
+        int hits = 0, delivered = 0, crossed = 0;
+        Find<EnemyDetector>("Detector").OnEnemyCollided += () => hits++;
+        Find<DeliverCollision>("Survivor").OnPlayerCollided += t => delivered++;
+        Find<RampChecker>("Checker").Crossed = () => crossed++;
+        GameObject.Find("Zombie").transform.position = new Vector3(0f, 0f, 1f);
+        Engine.Frame();
+        Assert.Equal(1, hits);
+
+        // Each reports the car once until it is switched on again.
+        Transform car = GameObject.Find("Car").transform;
+        GameObject[] triggers = { GameObject.Find("Survivor"), GameObject.Find("Checker") };
+        float[] path = { 10f, 0f, 10f, 20f, 0f, 20f, 0f };
+        foreach (float z in path) { car.position = new Vector3(0f, 0f, z); Engine.Frame(); }
+        Assert.Equal((1, 1), (delivered, crossed));
+        foreach (GameObject t in triggers) { t.SetActive(false); t.SetActive(true); }
+        foreach (float z in path) { car.position = new Vector3(0f, 0f, z); Engine.Frame(); }
+        Assert.Equal((2, 2), (delivered, crossed));
+        TestGame.AssertNoErrors();
+    }
+}
