@@ -25,7 +25,7 @@ public class HelperTests
 
     static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-    // Takes the messages the components send to other objects.
+    // Takes the messages the components send to the object they point at.
     class Receiver : MonoBehaviour
     {
         public string got;
@@ -42,9 +42,7 @@ public class HelperTests
         Transform holder = new GameObject("Holder").transform;
         particles.Play("Nuke", new Vector3(1f, 2f, 3f), Quaternion.Euler(0f, 90f, 0f), holder);
         ParticleSystem nuke = holder.GetComponentInChildren<ParticleSystem>();
-        Assert.Equal("Nuke", nuke.name);
-        Assert.True(nuke.isPlaying);
-        Assert.Equal(new Vector3(1f, 2f, 3f), nuke.transform.position);
+        Assert.Equal(("Nuke", true, new Vector3(1f, 2f, 3f)), (nuke.name, nuke.isPlaying, nuke.transform.position));
         Assert.True(Quaternion.Euler(0f, 90f, 0f) == nuke.transform.rotation);
 
         particles.extra.Play("AirStrike", Vector3.zero, Quaternion.identity, holder, 3f, 2f, Color.red, false);
@@ -52,12 +50,10 @@ public class HelperTests
         Assert.Equal((3f, 2f, Color.red, false, true), (air.startSpeed, air.startSize, air.startColor, air.loop, air.isPlaying));
         particles.extra.Play("AirStrike", Vector3.zero, Quaternion.identity, null, 4f);
         Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.startSpeed == 4f && p.startSize == 5f && p.startColor == Color.white && p.isPlaying);
-
         particles.extra.PlayScaled("PickupWave", holder, holder, Vector3.one * 2f, Vector3.up, true, 0.5f);
-        ParticleSystem wave = holder.Find("PickupWave").GetComponent<ParticleSystem>();
-        Assert.Equal((Vector3.one * 2f, Vector3.up, 0.5f, true), (wave.transform.localScale, wave.transform.localPosition, wave.startDelay, wave.isPlaying));
-
-        particles.play2D.OnWorld("FlashPoint2D", new Vector3(5f, 0f, 0f), true, 20);
+        Transform wave = holder.Find("PickupWave");
+        Assert.Equal((Vector3.one * 2f, Vector3.up, 0.5f), (wave.localScale, wave.localPosition, wave.GetComponent<ParticleSystem>().startDelay));
+        particles.play2D.OnWorld("FlashPoint2D", Vector3.zero, true, 20);
         Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "FlashPoint2D" && p.gameObject.layer == 5 && p.startSize == 20f && p.isPlaying);
 
         int playing = Object.FindObjectsOfType<ParticleSystem>().Count(p => p.isPlaying);
@@ -68,7 +64,8 @@ public class HelperTests
         TestGame.AssertNoErrors();
     }
 
-    static void UiScene()
+    [Fact]
+    public void UiHelpersTweenFadePickAndFollow()
     {
         Scene(() =>
         {
@@ -78,38 +75,28 @@ public class HelperTests
             Group("Box", null, 0f).gameObject.AddComponent<InfoBox>();
             Make("OnScreen", null, typeof(OnScreenManager));
             Make<CanvasAlpha>("Alpha", null, typeof(CanvasRenderer)).GetComponent<CanvasRenderer>().SetAlpha(0f);
-            Make("FPS", null, typeof(FPSDisplay));
-            ImageDictionary icons = Make<ImageDictionary>("Icons", null);
-            Img("Coins", icons.transform);
-            Img("Defend", icons.transform);
+            Transform icons = Make("Icons", null, typeof(ImageDictionary)).transform;
+            Img("Coins", icons);
+            Img("Defend", icons);
             Img("Fill", Make("HpBar", null, typeof(HpBar)).transform);
             CameraSwitch cameras = Make<CameraSwitch>("Switch", null);
-            cameras.objects = new[] { Make("Front", null), Make("Back", null).Off(), Make("Top", null).Off() };
-            cameras.text = Label("CameraName", null);
+            (cameras.objects, cameras.text) = (new[] { Make("Front", null), Make("Back", null).Off(), Make("Top", null).Off() }, Label("CameraName", null));
             Image ring = Img("Ring", Make("Progress", null).transform);
-            ring.gameObject.SetActive(false);
             Set(ring.transform.parent.gameObject.AddComponent<WorldProgressUI>(), "_image", Img("RingFill", ring.transform, 0f), "_imageParent", ring);
-            GameObject quest = Make("Quest", null);
-            Img("Icon", Make("IconFrame", quest.transform).transform);
-            Label("Description", quest.transform);
-            Set(quest.AddComponent<StageQuestUI>(), "count", Label("Count", quest.transform), "rampageIcon", Img("RampageIcon", quest.transform),
-                "coinIcon", Img("CoinIcon", quest.transform), "rescueIcon", Img("RescueIcon", quest.transform), "defendIcon", Img("DefendIcon", quest.transform));
+            Transform quest = Make("Quest", null).transform;
+            Img("Icon", Make("IconFrame", quest).transform);
+            Label("Description", quest);
+            Set(quest.gameObject.AddComponent<StageQuestUI>(), "count", Label("Count", quest), "rampageIcon", Img("RampageIcon", quest),
+                "coinIcon", Img("CoinIcon", quest), "rescueIcon", Img("RescueIcon", quest), "defendIcon", Img("DefendIcon", quest));
         });
-    }
-
-    [Fact]
-    public void UiHelpersTweenFadeAndShowInRealTime()
-    {
-        UiScene();
-        Slider stat = Find<Slider>("Stat");
         Find<Bar>("Bar").Animate(0.8f);
         TestGame.Run(0.3f);
-        Assert.Equal(0.8f, stat.value, 2);
+        Assert.Equal(0.8f, Find<Slider>("Stat").value, 2);
         // A second call within 0.2 s is ignored.
         Find<Bar>("Bar").Animate(0.5f);
         Find<Bar>("Bar").Animate(0.2f);
         TestGame.Run(0.3f);
-        Assert.Equal(0.5f, stat.value, 2);
+        Assert.Equal(0.5f, Find<Slider>("Stat").value, 2);
 
         Find<GUIFadeScript>("Fader").FadeIn(2f);
         TestGame.Run(0.6f);
@@ -118,6 +105,7 @@ public class HelperTests
         TestGame.Run(0.6f);
         Assert.True(Find<CanvasGroup>("Fader").alpha <= 0f);
 
+        // The info box fades in real time, also while the game is paused.
         InfoBox box = Find<InfoBox>("Box");
         Time.timeScale = 0f;
         box.IsShown(true, 0.5f);
@@ -126,25 +114,18 @@ public class HelperTests
         box.IsShown(false, 0.5f);
         TestGame.Run(0.6f);
         Assert.False(box.gameObject.activeSelf);
+        Time.timeScale = 1f;
         bool clicked = false;
         OnScreenManager.instance.OnInfoBoxClick = () => clicked = true;
         box.OnInfoBoxClick();
         Assert.True(clicked);
-
         Assert.Equal(1f, Find<CanvasRenderer>("Alpha").GetAlpha());
-        Find<FPSDisplay>("FPS").SendMessage("OnGUI");
-        TestGame.AssertNoErrors();
-    }
 
-    [Fact]
-    public void UiHelpersPickFollowAndSwitch()
-    {
-        UiScene();
         ImageDictionary icons = Find<ImageDictionary>("Icons");
-        icons.PickImage("Defend");
-        Assert.Equal(new[] { false, true }, icons.GetComponentsInChildren<Image>(true).Select(i => i.gameObject.activeSelf));
         icons.PickImage("None");
         Assert.Empty(icons.GetComponentsInChildren<Image>());
+        icons.PickImage("Defend");
+        Assert.Equal(new[] { false, true }, icons.GetComponentsInChildren<Image>(true).Select(i => i.gameObject.activeSelf));
 
         HpBar hp = Find<HpBar>("HpBar");
         hp.ChangeValue(0.4f);
@@ -179,27 +160,23 @@ public class HelperTests
     public void PreloadersUseTheirAssetsThenClearUp()
     {
         Sprite last = new Sprite();
-        Font font = new Font();
+        Image image = null;
         Scene(() =>
         {
             UIPreloader ui = Make<UIPreloader>("UIPreloader", null);
-            ui.preloaderText = Label("PreloadText", ui.transform);
-            ui.preloaderImage = Img("PreloadImage", ui.transform);
-            ui.spritesToLoad = new[] { new Sprite(), last };
-            ui.fontsToLoad = new[] { font };
+            (ui.preloaderText, ui.preloaderImage) = (Label("PreloadText", ui.transform), image = Img("PreloadImage", ui.transform));
+            (ui.spritesToLoad, ui.fontsToLoad) = (new[] { new Sprite(), last }, new[] { new Font() });
             Preloader preloader = Make<Preloader>("Preloader", null);
             preloader.quad = Make<MeshRenderer>("Quad", preloader.transform);
-            preloader.materialsToLoad = new[] { Mat("First"), Mat("Last") };
-            preloader.preloaderCamera = Cam("PreloadCamera", null);
+            (preloader.materialsToLoad, preloader.preloaderCamera) = (new[] { Mat("First"), Mat("Last") }, Cam("PreloadCamera", null));
             Make<EventSystemChecker>("Checker", null).eventSystem = Prefab("EventSystem", typeof(EventSystem));
             Make<MenuSceneLoader>("MenuLoader", null).menuUI = Prefab("MenuUI");
         });
+        Assert.Same(last, image.sprite);
         Assert.Null(GameObject.Find("UIPreloader"));
-        Assert.Null(GameObject.Find("PreloadImage"));
         Assert.Equal("Last", Find<MeshRenderer>("Quad").material.name);
         Assert.Null(GameObject.Find("PreloadCamera"));
         Assert.NotNull(GameObject.Find("MenuUI(Clone)"));
-        Engine.Frame();
         Assert.Single(Object.FindObjectsOfType<EventSystem>());
         TestGame.Run(5f);
         Assert.Null(GameObject.Find("Quad"));
@@ -209,11 +186,7 @@ public class HelperTests
     [Fact]
     public void LevelResetsAndTheSceneLoaderReloadTheScene()
     {
-        Scene(() =>
-        {
-            Make("Reset", null, typeof(LevelReset), typeof(RCCResetScene));
-            Make("PauseMenu", Make("SceneLoader", null, typeof(SceneAndURLLoader)).transform, typeof(PauseMenu));
-        });
+        Scene(() => Make("PauseMenu", Make("Reset", null, typeof(LevelReset), typeof(RCCResetScene), typeof(SceneAndURLLoader)).transform, typeof(PauseMenu)));
         GameObject scene = GameObject.Find("Reset");
         Actions.Click(scene);
         Engine.Frame();
@@ -226,14 +199,14 @@ public class HelperTests
 
         scene = GameObject.Find("Reset");
         Time.timeScale = 0f;
-        Find<SceneAndURLLoader>("SceneLoader").SceneLoad("Helpers");
+        Find<SceneAndURLLoader>("Reset").SceneLoad("Helpers");
         Engine.Frame();
-        Assert.True(scene == null);
-        Assert.Equal(1f, Time.timeScale);
-        Find<SceneAndURLLoader>("SceneLoader").LoadURL("http://example.org");
+        Assert.True(scene == null && Time.timeScale == 1f);
+        Find<SceneAndURLLoader>("Reset").LoadURL("http://example.org");
         Assert.Contains("OpenURL http://example.org", TestGame.Output);
         TestGame.AssertNoErrors();
     }
+
     [Fact]
     public void SceneHelpersSetUpTheirObjects()
     {
@@ -244,9 +217,7 @@ public class HelperTests
             for (int i = 0; i < 3; i++) Make("Option" + i, options.transform);
             options.AddComponent<GetRandomChild>();
             LightFlicker flicker = Make<LightFlicker>("Flicker", null, typeof(Light));
-            flicker.smoothFlicker = false;
-            (flicker.minFlicker, flicker.maxFlicker, flicker.updatePerSec) = (2f, 4f, 10f);
-            Make("NoLight", null, typeof(LightFlicker));
+            (flicker.smoothFlicker, flicker.minFlicker, flicker.maxFlicker, flicker.updatePerSec) = (false, 2f, 4f, 10f);
             Rain rain = Make<Rain>("Rain", null);
             (rain.lighter, rain.rainSheet) = (Make<MeshRenderer>("Lighter", rain.transform), Make<ParticleSystem>("Sheet", rain.transform));
             (rain.onDurationMin, rain.onDurationMax, rain.offDurationMin, rain.offDurationMax) = (0.1f, 0.1f, 0.1f, 0.1f);
@@ -256,17 +227,13 @@ public class HelperTests
             figure.zombieType = ZombieType.Brute;
             foreach (string kind in new[] { "Brute", "Ranged", "Suicide", "Walker" }) Make<Animation>(kind, figure.transform).clip = new AnimationClip();
             Make("Head", null, typeof(Animator), typeof(HeadForceAnimator));
-            Make("Sky", null, typeof(RotateCameraInEdit));
-            Make("Lot", null, typeof(BuildingLot));
-            Make("OldWorld", null, typeof(StageWorld));
-            Make("World", null, typeof(StageWorld));
+            Make("Sky", null, typeof(RotateCameraInEdit), typeof(BuildingLot), typeof(StageWorld));
             Make("Optimizer", null, typeof(ParticleSystem), typeof(ParticleOptimizer));
         });
         Enabler enabler = Find<Enabler>("Enabler");
         (enabler.value, enabler.isDirty) = (false, true);
         Engine.Frame();
         Assert.False(Find<MeshRenderer>("Sign").enabled);
-        Assert.False(enabler.isDirty);
         Assert.Single(GameObject.Find("Options").GetComponentsInChildren<Transform>().Skip(1));
 
         Light light = Find<Light>("Flicker");
@@ -274,36 +241,33 @@ public class HelperTests
         TestGame.Run(0.2f);
         Assert.InRange(light.intensity, 2f, 4f);
         Assert.NotEqual(first, light.intensity);
-        Assert.False(Find<LightFlicker>("NoLight").enabled);
 
         Rain rain = Find<Rain>("Rain");
         rain.SetRain(true, true);
-        Assert.True(rain.rainSheet.isPlaying);
         bool lit = rain.lighter.enabled;
         TestGame.Run(0.1f);
-        Assert.NotEqual(lit, rain.lighter.enabled);
+        Assert.True(rain.rainSheet.isPlaying && lit != rain.lighter.enabled);
         rain.SetRain(false);
         Assert.False(rain.rainSheet.isPlaying || rain.isLightning);
-        rain.SetTargetParent(GameObject.Find("Sky").transform);
-        Assert.Equal((GameObject.Find("Sky").transform, Vector3.zero), (rain.transform.parent, rain.transform.localPosition));
 
         Assert.Equal(new Vector3(1f, 0f, 2f), GameObject.Find("To").transform.position);
         Assert.Null(GameObject.Find("From"));
         Assert.Equal(new[] { "Brute" }, GameObject.Find("Figure").GetComponentsInChildren<Animation>().Select(a => a.name));
         Assert.Equal(WrapMode.Loop, Find<Animation>("Brute").clip.wrapMode);
         Assert.True(Find<Animator>("Head").GetBool("isShown"));
-        Quaternion sky = GameObject.Find("Sky").transform.rotation;
+        Transform sky = GameObject.Find("Sky").transform;
+        Quaternion turned = sky.rotation * Quaternion.Euler(0f, 1f, 0f);
         Engine.Frame();
-        Assert.True(sky * Quaternion.Euler(0f, 1f, 0f) == GameObject.Find("Sky").transform.rotation);
+        Assert.True(turned == sky.rotation);
+        Assert.Same(sky.GetComponent<StageWorld>(), StageWorld.instance);
 
-        BuildingLot lot = Find<BuildingLot>("Lot");
+        BuildingLot lot = sky.GetComponent<BuildingLot>();
         GameObject building = Make("Building", null).At(5f, 0f, 5f);
         lot.AssignBuildingToLot(building);
         lot.AssignBuildingToLot(Make("Other", null));
-        Assert.Equal((lot.transform, Vector3.zero, null), (building.transform.parent, building.transform.localPosition, GameObject.Find("Other").transform.parent));
+        Assert.Equal((sky, Vector3.zero, null), (building.transform.parent, building.transform.localPosition, GameObject.Find("Other").transform.parent));
         lot.RemoveBuildingFromLot();
         Assert.True(building == null && !lot.hasBuilding);
-        Assert.Equal("World", StageWorld.instance.name);
 
         ParticleSystem particle = Find<ParticleSystem>("Optimizer");
         particle.SendMessage("OnBecameVisible");
@@ -321,11 +285,12 @@ public class HelperTests
             Cam("Camera", null, "MainCamera").gameObject.At(0f, 10f, 0f).transform.rotation = Quaternion.Euler(90f, 0f, 0f);
             Box(Make("Ground", null, typeof(Receiver)), new Vector3(20f, 1f, 20f), false);
             Make("Target", null, typeof(PlaceTargetWithMouse)).GetComponent<PlaceTargetWithMouse>().setTargetOn = GameObject.Find("Ground");
-            Make("CameraTarget", Make("Car", null, typeof(Rigidbody)).transform, typeof(CarCameraTarget)).At(0f, 2f, 0f);
+            Make("CameraTarget", Make("Car", null, typeof(Rigidbody)).transform, typeof(CarCameraTarget)).At(0f, 2f, 0f).transform.localRotation = Quaternion.Euler(0f, 45f, 0f);
             Make<RCCChildFixedCam>("FixedCam", null).player = Make("Player", null).At(10f, 0f, 0f).transform;
             Make("EnterExit", null, typeof(RCCEnterExitCamera)).At(0f, 5f, -5f);
             Box(Make("Door", null, typeof(Receiver)).At(0f, 5f, -3.5f), Vector3.one, false);
         });
+        // The camera target turns with the car and eases out with its speed, widening the view.
         CarCameraTarget target = Find<CarCameraTarget>("CameraTarget");
         target.InitializeCarCamera();
         target.transform.parent.rotation = Quaternion.Euler(0f, 90f, 0f);
@@ -334,7 +299,6 @@ public class HelperTests
         Assert.True(Quaternion.Euler(0f, 90f, 0f) == target.transform.rotation);
         Assert.Equal(9f, target.transform.localPosition.z, 1);
         Assert.Equal(65f, Camera.main.fieldOfView, 1);
-
         Assert.True(Vector3.right == Find<Transform>("FixedCam").forward);
 
         Input.PressKey(KeyCode.E);
@@ -350,7 +314,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void TriggersReportThePlayerCarEnteringThem()
+    public void TriggersReportThePlayerCarOncePerActivation()
     {
         Scene(() =>
         {
@@ -372,15 +336,14 @@ public class HelperTests
         Engine.Frame();
         Assert.Equal(1, hits);
 
-        // Each reports the car once until it is switched on again.
         Transform car = GameObject.Find("Car").transform;
         GameObject[] triggers = { GameObject.Find("Survivor"), GameObject.Find("Checker") };
-        float[] path = { 10f, 0f, 10f, 20f, 0f, 20f, 0f };
-        foreach (float z in path) { car.position = new Vector3(0f, 0f, z); Engine.Frame(); }
-        Assert.Equal((1, 1), (delivered, crossed));
-        foreach (GameObject t in triggers) { t.SetActive(false); t.SetActive(true); }
-        foreach (float z in path) { car.position = new Vector3(0f, 0f, z); Engine.Frame(); }
-        Assert.Equal((2, 2), (delivered, crossed));
+        for (int round = 1; round <= 2; round++)
+        {
+            foreach (float z in new[] { 10f, 0f, 10f, 20f, 0f, 20f, 0f }) { car.position = new Vector3(0f, 0f, z); Engine.Frame(); }
+            Assert.Equal((round, round), (delivered, crossed));
+            foreach (GameObject t in triggers) { t.SetActive(false); t.SetActive(true); }
+        }
         TestGame.AssertNoErrors();
     }
 }

@@ -28,11 +28,12 @@ public class MissionTests
 
     static bool Shown(string text) => Object.FindObjectsOfType<Text>().Any(t => t.enabled && t.text == text);
 
-    // The coin mission waits on the first block beside the car; the car drives into that block.
+    // The coin mission waits on a block beside the car's; the car drives just into that block.
     static CoinCollector StartCoins()
     {
         CoinCollector coins = Play<CoinCollector>(0);
-        DriveTo(CityManager.Instance.blockList.First(b => b.blockMission == coins));
+        Vector3 edge = CityManager.Instance.blockList.First(b => b.blockMission == coins).transform.position.normalized * 32f;
+        Actions.Drive(edge.x, edge.z);
         return coins;
     }
 
@@ -199,6 +200,7 @@ public class MissionTests
         Assert.Empty(UIManager.Instance.FinishedMissions);
         TestGame.AssertNoErrors();
     }
+
     // A pickup from the city's pool, put on the road east of the car.
     static Transform Pickup(string name)
     {

@@ -64,7 +64,7 @@ namespace S3_Particles.Extras
             p.startSpeed = startSpeed;
             p.startSize = startSize;
             p.startColor = startColor;
-/*mut*/
+            p.loop = isLooping;
 
             p.Play();
         }
