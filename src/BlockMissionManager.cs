@@ -43,6 +43,9 @@ public class BlockMissionManager : MonoBehaviour
     public void SpawnCoinPattern()
     {
         coinPattern = PlaceLoot(LootPatternPool.instance.GetRandomUnit(false));
+        // Coins picked up from this pattern on an earlier block show again.
+        foreach (Transform coin in coinPattern)
+            coin.gameObject.SetActive(true);
     }
 
     public void SpawnWeapons()
