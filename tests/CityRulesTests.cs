@@ -1,5 +1,4 @@
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -11,12 +10,7 @@ public class CityRulesTests
 {
     static void Ride()
     {
-        TestGame.Start("Loader");
-        TestGame.Run(15f);
-        StageData data = JsonMapper.ToObject<StageData>(JsonMapper.ToObject(((TextAsset)Resources.Load("Stages")).text)[0].ToJson());
-        var zombies = data.Zombies.Select(z => new ZombieData { ZombieName = z.Key, Health = z.Value.Health, Speed = z.Value.Speed }).ToList();
-        StageDataHolder.Instance.SetDatas(data, data.Missions.Values.ToList(), zombies);
-        Engine.LoadScene("Game");
+        TestGame.Ride();
         GameObject.Find("Laser").SetActive(false);
         GameObject.Find("TeslaCoil").SetActive(false);
         TestGame.Run(1f);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -10,19 +9,7 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    /// <summary>
-    /// As Ride does: the stage (changed by edit) handed to StageDataHolder, then the Game scene.
-    /// </summary>
-    static void Ride(Action<StageData> edit = null, int stage = 0)
-    {
-        TestGame.Start("Loader");
-        TestGame.Run(15f);
-        StageData data = JsonMapper.ToObject<StageData>(JsonMapper.ToObject(((TextAsset)Resources.Load("Stages")).text)[stage].ToJson());
-        edit?.Invoke(data);
-        var zombies = data.Zombies.Select(z => new ZombieData { ZombieName = z.Key, Health = z.Value.Health, Speed = z.Value.Speed }).ToList();
-        StageDataHolder.Instance.SetDatas(data, data.Missions.Values.ToList(), zombies);
-        Engine.LoadScene("Game");
-    }
+    static void Ride(Action<StageData> edit = null) => TestGame.Ride(0, edit);
 
     static CityManager City => CityManager.Instance;
 

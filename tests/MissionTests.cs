@@ -1,5 +1,4 @@
 using System.Linq;
-using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,12 +11,7 @@ public class MissionTests
     // Stages in src/Resources/Stages.json: 0 Rampage + Coins, 1 Defend + Ramp, 2 Rescue + Rampage, 3 Endless.
     static T Play<T>(int stage) where T : Component
     {
-        TestGame.Start("Loader");
-        TestGame.Run(15f);
-        StageData data = JsonMapper.ToObject<StageData>(JsonMapper.ToObject(((TextAsset)Resources.Load("Stages")).text)[stage].ToJson());
-        var zombies = data.Zombies.Select(z => new ZombieData { ZombieName = z.Key, Health = z.Value.Health, Speed = z.Value.Speed, SpawnRate = z.Value.SpawnRate }).ToList();
-        StageDataHolder.Instance.SetDatas(data, data.Missions.Values.ToList(), zombies);
-        Engine.LoadScene("Game");
+        TestGame.Ride(stage);
         TestGame.Run(1f);
         return TestGame.Find<T>();
     }

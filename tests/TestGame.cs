@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +46,21 @@ public static class TestGame
                 else if (f.Name == "hasInstance") f.SetValue(null, false);
             }
         }
+    }
+
+    /// <summary>
+    /// As the map's Ride does: after boot, the stage of Resources/Stages (changed by edit) with its
+    /// missions and zombies handed to StageDataHolder, then the Game scene.
+    /// </summary>
+    public static void Ride(int stage = 0, Action<StageData> edit = null)
+    {
+        Start("Loader");
+        Run(15f);
+        StageData data = JsonMapper.ToObject<StageData>(JsonMapper.ToObject(((TextAsset)Resources.Load("Stages")).text)[stage].ToJson());
+        edit?.Invoke(data);
+        var zombies = data.Zombies.Select(z => new ZombieData { ZombieName = z.Key, Health = z.Value.Health, Speed = z.Value.Speed, SpawnRate = z.Value.SpawnRate }).ToList();
+        StageDataHolder.Instance.SetDatas(data, data.Missions.Values.ToList(), zombies);
+        Engine.LoadScene("Game");
     }
 
     public static void Run(float seconds) => Engine.Run(seconds);
