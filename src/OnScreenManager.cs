@@ -52,7 +52,14 @@ public class OnScreenManager : MonoBehaviour
     public void InitializeCanvas()
     {
         canvas.enabled = true;
+        ShowSavedProgress();
+    }
+
+    // The saved wallet, and the rank and level of the saved score (GetPlayerRank sets both labels).
+    private void ShowSavedProgress()
+    {
         SetCoin(CurrencyManager.GetPlayerCurrencyAmount(CurrencyType.Coins));
+        PlayerPrefsManager.Instance.Rankings.GetPlayerRank(PlayerPrefsManager.Instance.PlayerData.PlayerInfo.Score);
     }
 
     public void SetInfoBox(string title, string description, string pages, bool show, float duration)
@@ -106,6 +113,7 @@ public class OnScreenManager : MonoBehaviour
     public void ShowNavigationBar(bool value)
     {
         navigationBar.SetActive(value);
+        if (value) ShowSavedProgress();
     }
 
     public void ShowNavigationBarBack(bool value)

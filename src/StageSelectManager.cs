@@ -64,7 +64,6 @@ public class StageSelectManager : MonoBehaviour
         }
         currentStage = Mathf.Clamp(Convert.ToInt32(stageName.Remove(0, 6)) - 1, 0, stages.Count - 1);
         StageData stage = stages[currentStage];
-        stageArea.OnClickStage("Stage " + (currentStage + 1));
 
         List<ZombieData> zombies = new List<ZombieData>();
         foreach (var item in stage.Zombies)
@@ -78,6 +77,8 @@ public class StageSelectManager : MonoBehaviour
             zombies.Add(zombie);
         }
         StageSelectPopup.Instance.SetPopupData(stage, GetMissions(stage), zombies);
+        // After SetPopupData, whose hiding of an open popup zooms out: the zoom in comes last.
+        stageArea.OnClickStage("Stage " + (currentStage + 1));
     }
 
     private List<MissionsData> GetMissions(StageData stage)

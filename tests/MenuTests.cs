@@ -97,6 +97,12 @@ public class MenuTests
         TestGame.Run(4f);
         Animator popup = GameObject.Find("PopupHolder").GetComponent<Animator>();
         Assert.True(popup.GetBool("isShow"));
+        // Another stage while the popup is open shows that stage's popup, zoomed in.
+        Actions.Click(GameObject.Find("Stage 3"));
+        TestGame.Run(4f);
+        Assert.True(popup.GetBool("isShow"));
+        Assert.Equal("SUBURBS", Label("StageName"));
+        Assert.Equal(20f, GameObject.Find("WorldCamera").GetComponent<Camera>().orthographicSize, 1);
         Actions.Click(GameObject.Find("Back"));
         Assert.False(popup.GetBool("isShow"));
         Assert.NotNull(GameObject.Find("StageCanvas"));
@@ -193,7 +199,11 @@ public class MenuTests
         Assert.Equal(0.2f, PlayerPrefs.GetFloat("BGM"));
 
         Actions.Click(GameObject.Find("CloseSettings"));
-        Assert.Null(GameObject.Find("SettingsCanvas"));
+        Assert.Null(GameObject.Find("BGM"));
+        // Closing destroyed the panel; the button makes a new one, its sliders from the saved volumes.
+        Actions.Click(GameObject.Find("Settings"));
+        Engine.Frame();
+        Assert.Equal(0.2f, GameObject.Find("BGM").GetComponent<Slider>().value);
         TestGame.AssertNoErrors();
     }
 
@@ -203,12 +213,16 @@ public class MenuTests
     public void CoinsBuyRewardsThatTheRewardsSceneCounts(int coins, bool offer, int count)
     {
         ToGame();
-        PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins = coins;
+        PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins = coins + 23;
         if (offer) GameManager.Instance.OnClickOffer(); else GameManager.Instance.OnClickOpen();
         TestGame.Run(3f);
         Assert.Equal("Rewards", Application.loadedLevelName);
         Assert.Equal(count.ToString(), Label("RewardsCount"));
-        Assert.Equal(0, PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins);
+        Assert.Equal(23, PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins);
+        // Back in the menu the bar shows the wallet left and the saved rank, with no results run.
+        Actions.Click(GameObject.Find("Return"));
+        TestGame.Run(2f);
+        Assert.Equal(new[] { "23", "ROOKIE", "Lvl:1" }, new[] { "Coins", "Rank", "Level" }.Select(Label));
         TestGame.AssertNoErrors();
     }
 

@@ -66,6 +66,8 @@ public class ResultsTests
         Assert.Equal("500", Label("ResultScore"));
         Assert.Equal(1, RewardsManager.Instance.RewardCount);
         Assert.True(PlayerPrefs.HasKey("FreeGift"));
+        Actions.Click(GameObject.Find("CloseRewards"));
+        Assert.Null(GameObject.Find("RewardCount"));
 
         // The same stage again: no second gift, and no ad button while ads cannot show.
         RewardsManager.Instance.RewardCount = 0;

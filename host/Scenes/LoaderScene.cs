@@ -88,6 +88,7 @@ public static class LoaderScene
         RewardPanel panel = Make<RewardPanel>("RewardPanel", cameraCanvas.transform);
         RewardsManager rewards = Set(panel.gameObject.AddComponent<RewardsManager>(), "countText", Label("RewardCount", panel.transform));
         panel._rewardManager = rewards;
+        Btn("CloseRewards", panel.transform, () => OnCameraManager.instance.ShowOnCameraCanvas(false));
         cameraCanvas.rewardPanel = panel;
         cameraCanvas.rewardPool = Pool<RewardPool>(cameraCanvas.gameObject, 5, Prefab("RewardItem", typeof(Image)));
         Set(canvas.gameObject.AddComponent<OnCameraManager>(), "cameraCanvas", cameraCanvas, "buttons", new Button[0]);

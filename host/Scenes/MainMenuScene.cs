@@ -26,7 +26,7 @@ public static class MainMenuScene
         Label("MenuTitle", menu.transform, "MAIN MENU");
         Btn("Play", menu.transform, () => CameraHolder.instance.SwitchSetup(false));
         Btn("Garage", menu.transform, () => garage.SetActive(true));
-        Btn("Settings", menu.transform, () => settings.SetActive(true));
+        Btn("Settings", menu.transform, () => OpenSettings(settings));
 
         Canvas stageUi = Canvas("StageCanvas");
         StageSelectPopup popup = Popup(stageUi.transform);
@@ -196,15 +196,28 @@ public static class MainMenuScene
         return list;
     }
 
+    /// <summary>
+    /// The settings panel, a prefab: closing destroys the panel, so the Settings button makes a new
+    /// one each time.
+    /// </summary>
     static GameObject Settings()
     {
-        GameObject go = Canvas("SettingsCanvas").gameObject.Off();
+        GameObject go = Prefab("SettingsCanvas", typeof(Canvas));
         SettingsManager settings = go.AddComponent<SettingsManager>();
         Slider bgm = Make<Slider>("BGM", go.transform);
         Slider sfx = Make<Slider>("SFX", go.transform);
-        bgm.onValueChanged.AddListener(v => settings.OnBGMValueChanged());
-        sfx.onValueChanged.AddListener(v => settings.OnSFXValueChanged());
-        Btn("CloseSettings", go.transform, settings.OnClickClose);
+        Btn("CloseSettings", go.transform);
         return Set(settings, "bgmSlider", bgm, "sfxSlider", sfx).gameObject;
+    }
+
+    // Unity would remap the panel's own listeners into the copy; the stand-in's copy keeps none,
+    // so they are added here.
+    static void OpenSettings(GameObject prefab)
+    {
+        Transform panel = Object.Instantiate(prefab).transform;
+        SettingsManager settings = panel.GetComponent<SettingsManager>();
+        panel.Find("BGM").GetComponent<Slider>().onValueChanged.AddListener(v => settings.OnBGMValueChanged());
+        panel.Find("SFX").GetComponent<Slider>().onValueChanged.AddListener(v => settings.OnSFXValueChanged());
+        panel.Find("CloseSettings").GetComponent<Button>().onClick.AddListener(settings.OnClickClose);
     }
 }
