@@ -224,6 +224,8 @@ public class CityBlock : MonoBehaviour, System.IComparable<CityBlock>
         {
             foreach(CityBlock cb in childBlocks)
             {
+                // A child kept since the block last grew is listened to once only.
+                cb.onBlockRemoved -= ChildPooled;
                 cb.onBlockRemoved += ChildPooled;
             }
         }
@@ -237,7 +239,7 @@ public class CityBlock : MonoBehaviour, System.IComparable<CityBlock>
         }
     }
 
-    BlockExitController GetExit(ExitDirection direction)
+    public BlockExitController GetExit(ExitDirection direction)
     {
         BlockExitController exitController = null;
         switch (direction) {

@@ -37,23 +37,28 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the current block grows, once, after its path check has given it its exits; each exit
-    /// gets a child block whose entrance faces it.
+    /// Only the current block grows, after its path check has given it its exits; each exit without
+    /// a child gets one whose entrance faces it, so a child pooled since the block last grew is grown
+    /// anew and the road to it, closed when it was pooled, is opened again.
     /// </summary>
     public void CreateChildBlocks(CityBlock block)
     {
-        if (block != currentBlock || block.hasCreatedNextBlock || block.exitDirections.Count == 0)
+        if (block != currentBlock || block.exitDirections.Count == 0)
             return;
 
-        block.hasCreatedNextBlock = true;
         foreach (KeyValuePair<ExitDirection, int> exit in block.exitDirections)
         {
             if (!isEndless && blocksLeft <= 0)
                 break;
+            if (block.childBlocks.Exists(c => c.entranceDirection == BlockFactory.Instance.GetOppositeDirection(exit.Key)))
+                continue;
             CityBlock child = CreateBlock(block, exit.Key, exit.Value);
             block.childBlocks.Add(child);
             child.OpenBlockEntrance();
+            if (block.hasCreatedNextBlock)
+                block.GetExit(exit.Key).OpenExit(exit.Value);
         }
+        block.hasCreatedNextBlock = true;
         block.AddChildListeners();
     }
 

@@ -16,7 +16,7 @@ public class GameTests
     [Fact]
     public void StageStartBuildsTheCityAndDrivingOnGrowsItAndPoolsWhatIsLeftBehind()
     {
-        Ride();
+        Ride(d => d.StageLength = 20);
         TestGame.Run(1f);
         Assert.Equal(WeatherType.Sunny, WeatherManager.Instance.currentWeather);
         CityBlock start = City.currentBlock;
@@ -40,6 +40,15 @@ public class GameTests
         Assert.DoesNotContain(City.blockList, b => b == left);
         Assert.False(left.gameObject.activeSelf);
         Assert.Same(BlockPool.instance.transform, left.transform.parent.parent);
+
+        // Back and forth again: the block entered grows anew the blocks pooled from its exits.
+        foreach (CityBlock b in new[] { start, next, start })
+        {
+            Actions.Drive(b.transform.position.x, b.transform.position.z);
+            TestGame.Run(0.5f);
+            Assert.Equal(b.exitDirections.Count, b.childBlocks.Count);
+            Assert.All(b.GetExitTransforms(), t => Assert.True(t.GetComponent<InterSectionController>().exit.activeSelf));
+        }
         TestGame.AssertNoErrors();
     }
 
