@@ -11,6 +11,8 @@ using UnityEngine.UI;
 /// </summary>
 public static class Actions
 {
+    const string Usage = "actions: wait <seconds> | click <object> [<method> [<arg>]] | key <KeyCode> | drive <x> <z> | screen | quit";
+
     /// <summary>
     /// Applies one action line; false on quit.
     /// </summary>
@@ -22,29 +24,37 @@ public static class Actions
             return true;
         }
         Console.WriteLine("> " + line.Trim());
-        switch (a[0])
+        try
         {
-            case "wait":
-                Engine.Run(Number(a[1]));
-                break;
-            case "click":
-                Click(a);
-                break;
-            case "key":
-                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true));
-                Engine.Frame();
-                break;
-            case "drive":
-                Drive(Number(a[1]), Number(a[2]));
-                break;
-            case "screen":
-                Console.Write(Screen());
-                break;
-            case "quit":
-                return false;
-            default:
-                Console.WriteLine("actions: wait <seconds> | click <object> [<method> [<arg>]] | key <KeyCode> | drive <x> <z> | screen | quit");
-                break;
+            switch (a[0])
+            {
+                case "wait":
+                    Engine.Run(Number(a[1]));
+                    break;
+                case "click":
+                    Click(a);
+                    break;
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true));
+                    Engine.Frame();
+                    break;
+                case "drive":
+                    Drive(Number(a[1]), Number(a[2]));
+                    break;
+                case "screen":
+                    Console.Write(Screen());
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine(Usage);
+                    break;
+            }
+        }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        {
+            // A missing number, or a number, key or argument that does not read.
+            Console.WriteLine(Usage);
         }
         return true;
     }
@@ -141,7 +151,7 @@ public static class Actions
 
     /// <summary>
     /// What a player would see: the scene, then in creation order every shown UI text, button,
-    /// part-filled image and slider.
+    /// part-filled image and slider, then the labels drawn by OnGUI.
     /// </summary>
     public static string Screen()
     {
@@ -168,6 +178,10 @@ public static class Actions
             {
                 sb.AppendLine("  " + ui.name + ": slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
             }
+        }
+        foreach (string label in GUI.labels)
+        {
+            sb.AppendLine("  " + label);
         }
         if (VehicleHealth.Instance != null)
         {

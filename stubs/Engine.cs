@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop, and the API the host and tests drive it with: scenes,
-// frames, the script messages (Awake, OnEnable, Start, Update, ...), coroutines, Invoke and Destroy.
+// frames, the script messages (Awake, OnEnable, Start, Update, ..., OnBecameVisible, OnGUI), coroutines,
+// Invoke and Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -109,6 +110,9 @@ namespace UnityEngine
             foreach (var i in invokes.ToArray())
                 if (i.time <= Time.time && invokes.Remove(i) && !i.owner.destroyed) Call(i.owner, i.method);
             Send("LateUpdate");
+            Render();
+            GUI.labels.Clear();
+            Send("OnGUI");
             RunCoroutines(true);
             var due = destroyQueue.FindAll(d => d.time <= Time.time);
             destroyQueue.RemoveAll(d => d.time <= Time.time);
@@ -189,6 +193,21 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
+        }
+
+        // Nothing is drawn: a renderer (a particle system has one) is seen while it is active and enabled
+        // and a camera is on; its object's behaviours hear when that changes.
+        static void Render()
+        {
+            bool camera = objects.Exists(go => go.components.Exists(c => c is Camera cam && cam.enabled) && go.activeInHierarchy);
+            foreach (GameObject go in objects.ToArray())
+            {
+                bool seen = camera && go.components.Exists(c => c is Renderer r ? r.enabled : c is ParticleSystem) && go.activeInHierarchy;
+                if (seen == go.seen) continue;
+                go.seen = seen;
+                foreach (Component c in go.components.ToArray())
+                    if (c is MonoBehaviour b && !b.destroyed) Call(b, seen ? "OnBecameVisible" : "OnBecameInvisible");
+            }
         }
 
         static void Send(string message)

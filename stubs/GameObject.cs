@@ -11,6 +11,7 @@ namespace UnityEngine
         [NonSerialized] internal bool active = true;
         [NonSerialized] internal bool keep;   // DontDestroyOnLoad
         [NonSerialized] internal bool asset;  // a prefab: never in the scene (see Engine.Prefab)
+        [NonSerialized] internal bool seen;   // its renderer is in view (see Engine.Render)
         public int layer;
         public string tag = "Untagged";
 

@@ -72,6 +72,7 @@ public class HelperTests
             Cam("Camera", null, "MainCamera").transform.rotation = Quaternion.Euler(30f, 0f, 0f);
             Set(Make<Bar>("Bar", null), "statSlider", Make<Slider>("Stat", null));
             Group("Fader", null, 0f).gameObject.AddComponent<GUIFadeScript>();
+            Make("Fps", null, typeof(FPSDisplay));
             Group("Box", null, 0f).gameObject.AddComponent<InfoBox>();
             Make("OnScreen", null, typeof(OnScreenManager));
             Make<CanvasAlpha>("Alpha", null, typeof(CanvasRenderer)).GetComponent<CanvasRenderer>().SetAlpha(0f);
@@ -104,6 +105,7 @@ public class HelperTests
         Find<GUIFadeScript>("Fader").FadeOut(2f);
         TestGame.Run(0.6f);
         Assert.True(Find<CanvasGroup>("Fader").alpha <= 0f);
+        Assert.Contains("20.0 ms (50 fps)", Actions.Screen());
 
         // The info box fades in real time, also while the game is paused.
         InfoBox box = Find<InfoBox>("Box");
@@ -229,6 +231,7 @@ public class HelperTests
             Make("Head", null, typeof(Animator), typeof(HeadForceAnimator));
             Make("Sky", null, typeof(RotateCameraInEdit), typeof(BuildingLot), typeof(StageWorld));
             Make("Optimizer", null, typeof(ParticleSystem), typeof(ParticleOptimizer));
+            Cam("Camera", null);
         });
         Enabler enabler = Find<Enabler>("Enabler");
         (enabler.value, enabler.isDirty) = (false, true);
@@ -269,10 +272,11 @@ public class HelperTests
         lot.RemoveBuildingFromLot();
         Assert.True(building == null && !lot.hasBuilding);
 
+        // The looping smoke plays while a camera sees it.
         ParticleSystem particle = Find<ParticleSystem>("Optimizer");
-        particle.SendMessage("OnBecameVisible");
         Assert.True(particle.isPlaying && particle.time >= particle.startLifetime * 0.5f);
-        particle.SendMessage("OnBecameInvisible");
+        Find<Camera>("Camera").enabled = false;
+        Engine.Frame();
         Assert.False(particle.isPlaying);
         TestGame.AssertNoErrors();
     }

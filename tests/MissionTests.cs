@@ -90,6 +90,8 @@ public class MissionTests
         Assert.Single(defend.transform.Find("Models").Cast<Transform>(), m => m.gameObject.activeSelf);
         Assert.All(EnemyManager.Instance.AllZombies, z => Assert.Equal(defend.transform, z.AI.trueTarget));
         Assert.StartsWith("Defend the point: (29", Label(defend));
+        // Its world label has expanded to fit "Defend".
+        Assert.Equal(12f, ((RectTransform)defend.uiIndicator.transform.Find("TextHolder")).sizeDelta.x);
 
         // Zombies reach the point: the HP bar shows what is left of the 100 health.
         Transform hp = defend.transform.Find("HpBar");

@@ -167,7 +167,7 @@ public static class Prefabs
 
     static GameObject MakeIndicator()
     {
-        GameObject go = Prefab("WorldUIIndicator", typeof(Image));
+        GameObject go = Prefab("WorldUIIndicator", typeof(Image), typeof(MeshRenderer));
         Image holder = Img("TextHolder", go.transform);
         Set(go.AddComponent<WorldUIIndicator>(), "_line", Img("Line", go.transform), "_textHolder", holder, "_text", Label("IndicatorText", holder.transform));
         return go;
