@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Actions
 {
-    const string Usage = "actions: wait <seconds> | click <object> [<method> [<arg>]] | key <KeyCode> | drive <x> <z> | screen | quit";
+    public const string Usage = "actions: wait <seconds> | click <object> [<method> [<arg>]] | key <KeyCode> | drive <x> <z> | screen | quit";
 
     /// <summary>
     /// Applies one action line; false on quit.
@@ -24,37 +24,29 @@ public static class Actions
             return true;
         }
         Console.WriteLine("> " + line.Trim());
-        try
+        switch (a[0])
         {
-            switch (a[0])
-            {
-                case "wait":
-                    Engine.Run(Number(a[1]));
-                    break;
-                case "click":
-                    Click(a);
-                    break;
-                case "key":
-                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true));
-                    Engine.Frame();
-                    break;
-                case "drive":
-                    Drive(Number(a[1]), Number(a[2]));
-                    break;
-                case "screen":
-                    Console.Write(Screen());
-                    break;
-                case "quit":
-                    return false;
-                default:
-                    Console.WriteLine(Usage);
-                    break;
-            }
-        }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
-        {
-            // A missing number, or a number, key or argument that does not read.
-            Console.WriteLine(Usage);
+            case "wait":
+                Engine.Run(Number(a[1]));
+                break;
+            case "click":
+                Click(a);
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true));
+                Engine.Frame();
+                break;
+            case "drive":
+                Drive(Number(a[1]), Number(a[2]));
+                break;
+            case "screen":
+                Console.Write(Screen());
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine(Usage);
+                break;
         }
         return true;
     }

@@ -15,8 +15,22 @@ public static class Program
         Engine.LoadScene("Loader");
 
         string line;
-        while ((line = Console.ReadLine()) != null && Actions.Apply(line))
+        while ((line = Console.ReadLine()) != null && Apply(line))
         {
+        }
+    }
+
+    // A line with a missing number, or a number, key or argument that does not read, prints the usage line.
+    static bool Apply(string line)
+    {
+        try
+        {
+            return Actions.Apply(line);
+        }
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        {
+            Console.WriteLine(Actions.Usage);
+            return true;
         }
     }
 }
