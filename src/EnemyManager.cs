@@ -44,12 +44,16 @@ public class EnemyManager : MonoBehaviour
     public void HitZombie(GameObject enemy, float damage, DamageType type)
     {
         BaseZombie zombie = enemy.GetComponent<BaseZombie>();
-        if (zombie.AI.lifeState != BreadcrumbAi.Ai.LIFE_STATE.IsAlive || !zombie.TakeDamage(damage))
+        if (zombie.AI.lifeState != BreadcrumbAi.Ai.LIFE_STATE.IsAlive)
+            return;
+        // The kill scores before TakeDamage raises onEnemyKilled, which can end the stage.
+        if (damage >= zombie.health)
+            UIManager.Instance.UpdateScore(killScore * UIManager.Instance.scoreMultiplier);
+        if (!zombie.TakeDamage(damage))
             return;
 
         killCounter++;
         currentCityBlock.RespawnZombie(zombie);
-        UIManager.Instance.UpdateScore(killScore * UIManager.Instance.scoreMultiplier);
         if (Random.Range(0f, 100f) < LootManager.Instance.lootChance)
             LootManager.Instance.AddCoins(lootCoins);
     }

@@ -185,6 +185,7 @@ public class GameOverPanel : MonoBehaviour
 
         // The wallet is written once here. The SetCoin calls above only update the display.
         prefsManager.PlayerData.CurrencyData.Coins = toCoin;
+        UIManager.Instance.UpdateRewardButtons();
 
         t = 0f; dur = 0.5f;
 		static_audiomanager.getInstance.PlaySound ("AudioSFX/info_popup", transform, false, false);

@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// In-game HUD front: score, stage timer, reward buttons and the results panel at game over.
+/// In-game HUD front: score, stage timer, blood, reward buttons and the results panel with the
+/// game-over screen at game over.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -15,6 +16,8 @@ public class UIManager : MonoBehaviour
     private ScoreAnimator scoreAnimator;
     [SerializeField]
     private GameOverPanel gameOverPanel;
+    [SerializeField]
+    private GameOverScreen gameOverScreen;
     [SerializeField]
     private Button openButton;
     [SerializeField]
@@ -58,9 +61,15 @@ public class UIManager : MonoBehaviour
         carHUD.HideCarUI();
     }
 
+    public void ShowBlood(float duration)
+    {
+        carHUD.ShowBlood(duration);
+    }
+
     /// <summary>
     /// Runs once per stage: lists the stage's missions, adds the stage score to the player's
-    /// experience and shows the results with one star per finished mission on success.
+    /// experience and shows the results with one star per finished mission on success, and the
+    /// game-over screen.
     /// </summary>
     public void ShowGameOver(bool success)
     {
@@ -80,6 +89,7 @@ public class UIManager : MonoBehaviour
         info.Score += score;
         gameOverPanel.starCount = success ? FinishedMissions.Count : 0;
         gameOverPanel.Show(success);
+        gameOverScreen.gameObject.SetActive(true);
     }
 
     /// <summary>

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Health of the player's car. Each zombie touching it (its EnemyDetector) costs enemyDamage; at 0
-/// the car stops, its HUD ends and the stage is over.
+/// Health of the player's car. Each zombie touching it (its EnemyDetector) costs enemyDamage and
+/// shows the HUD's blood; at 0 the car stops, its HUD ends and the stage is over.
 /// </summary>
 public class VehicleHealth : MonoBehaviour
 {
@@ -45,6 +45,7 @@ public class VehicleHealth : MonoBehaviour
             return;
 
         health -= damage;
+        UIManager.Instance.ShowBlood(0.5f);
         if (health <= 0)
         {
             isAlive = false;

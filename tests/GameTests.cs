@@ -98,7 +98,8 @@ public class GameTests
 
         BaseZombie zombie = Out[0];
         GameObject killed = null;
-        zombie.onEnemyKilled += go => killed = go;
+        // The kill ends the stage, as a rampage's last one does.
+        zombie.onEnemyKilled += go => { killed = go; UIManager.Instance.ShowGameOver(true); };
         LootManager.Instance.lootChance = 100f;
         int kills = EnemyManager.Instance.killCounter, coins = LootManager.Instance.coinsObtained;
         EnemyManager.Instance.HitZombie(zombie.gameObject, 30f, DamageType.Laser);
@@ -110,6 +111,9 @@ public class GameTests
         Assert.True(zombie.isQueued);
         EnemyManager.Instance.HitZombie(zombie.gameObject, 100f, DamageType.Laser);
         Assert.Equal(kills + 1, EnemyManager.Instance.killCounter);
+        // The results show the score the HUD counted, the ending kill's points included.
+        TestGame.Run(8f);
+        Assert.Equal(GameObject.Find("ScoreValue").GetComponent<UnityEngine.UI.Text>().text, GameObject.Find("ResultScore").GetComponent<UnityEngine.UI.Text>().text);
         TestGame.AssertNoErrors();
     }
 

@@ -333,7 +333,8 @@ public class HelperTests
             Box(Make("Checker", null, typeof(RampChecker)).At(0f, 0f, 20f), Vector3.one * 2f, true);
         });
         int hits = 0, delivered = 0, crossed = 0;
-        Find<EnemyDetector>("Detector").OnEnemyCollided += () => hits++;
+        // In place of the car's own handler, whose blood needs the Game scene's HUD.
+        Find<EnemyDetector>("Detector").OnEnemyCollided = () => hits++;
         Find<DeliverCollision>("Survivor").OnPlayerCollided += t => delivered++;
         Find<RampChecker>("Checker").Crossed = () => crossed++;
         GameObject.Find("Zombie").transform.position = new Vector3(0f, 0f, 1f);

@@ -27,6 +27,13 @@ public class ResultsTests
         TestGame.Run(2.5f);
         CanvasGroup hud = TestGame.Find<CarHUD>().GetComponent<CanvasGroup>();
         Assert.Equal(1f, hud.alpha);
+        // A zombie's contact costs the car health and shows the blood, which fades out.
+        VehicleHealth.Instance.GetComponentInChildren<EnemyDetector>().OnEnemyCollided();
+        CanvasGroup blood = GameObject.Find("Blood").GetComponent<CanvasGroup>();
+        TestGame.Run(0.1f);
+        Assert.True(blood.alpha > 0.3f);
+        TestGame.Run(0.5f);
+        Assert.True(blood.alpha < 0.01f);
         UIManager.Instance.UpdateScore(1234);
         TestGame.Run(2.5f);
         Assert.Equal("1234", Label("ScoreValue"));
@@ -92,13 +99,18 @@ public class ResultsTests
         TestGame.Run(1f);
         EnemyManager.Instance.killCounter = 12;
         LootManager.Instance.AddCoins(34);
-        GameOverScreen screen = GameObject.Find("HUD").transform.Find("GameOverScreen").GetComponent<GameOverScreen>();
-        screen.gameObject.SetActive(true);
+        PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins = 66;
+        // The stage's end shows it with the results.
+        Input.PressKey(KeyCode.B);
         TestGame.Run(9f);
+        GameOverScreen screen = TestGame.Find<GameOverScreen>();
         Assert.Equal(0.75f, GameObject.Find("Overlay").GetComponent<Image>().color.a, 2);
         // The score and damage are the fixed values AnimateScores counts to.
         Assert.Equal(new[] { "200", "12", "11750", "34" }, new[] { "TotalScore", "KilledZombies", "TotalDamage", "CoinsCollected" }.Select(Label));
         Assert.True(GameObject.Find("ButtonsFader").GetComponent<CanvasGroup>().alpha > 0.9f);
+        // The wallet, paid the stage's 34 coins, buys one reward but not eleven.
+        Assert.True(GameObject.Find("OpenReward").GetComponent<Button>().IsInteractable());
+        Assert.False(GameObject.Find("OfferReward").GetComponent<Button>().IsInteractable());
 
         screen.Navigate("MainMenu");
         TestGame.Run(2f);

@@ -33,11 +33,12 @@ public static class GameScene
         Canvas hud = Canvas("HUD");
         CarHUD carHud = CarHud(hud.transform);
         Transform panel = GameOverPanel(hud.transform);
-        GameOverScreen(hud.transform);
+        GameOverScreen screen = GameOverScreen(hud.transform);
         Set(hud.gameObject.AddComponent<UIManager>(),
             "carHUD", carHud,
             "scoreAnimator", carHud.GetComponentInChildren<ScoreAnimator>(true),
             "gameOverPanel", panel.GetComponent<GameOverPanel>(),
+            "gameOverScreen", screen,
             "openButton", Btn("OpenReward", panel, () => GameManager.Instance.OnClickOpen()),
             "offerButton", Btn("OfferReward", panel, () => GameManager.Instance.OnClickOffer()));
 
@@ -175,11 +176,13 @@ public static class GameScene
 
         CanvasGroup airstrike = Group("Airstrike", t, 0f);
         Set(airstrike.gameObject.AddComponent<AirstrikeDisplay>(), "timerText", Label("AirstrikeTimer", airstrike.transform));
+        CanvasGroup blood = Group("Blood", t, 0f);
+        Img("BloodImage", blood.transform);
         GameObject boss = Make("BossHP", t).Off();
         return Set(group.gameObject.AddComponent<CarHUD>(),
             "minimapMat", Mat("Minimap"),
             "blipMat", Mat("Blip"),
-            "bloodGroup", Group("Blood", t, 0f),
+            "bloodGroup", blood,
             "_bossHP", Img("BossHPFill", boss.transform),
             "_airstrikePanel", airstrike.GetComponent<AirstrikeDisplay>());
     }
@@ -232,7 +235,7 @@ public static class GameScene
     /// The game-over screen, shut: sliding panels, content covers, faders, blood spills, the four
     /// score counters, the zombie eye and heads, the overlay and the navigation buttons.
     /// </summary>
-    static void GameOverScreen(Transform hud)
+    static GameOverScreen GameOverScreen(Transform hud)
     {
         GameObject go = Make("GameOverScreen", hud, typeof(CanvasGroup)).Off();
         Transform t = go.transform;
@@ -267,6 +270,7 @@ public static class GameScene
             "dash", Make("Dash", t).Off(),
             "map", Make("Map", t),
             "overlay", Img("Overlay", t));
+        return screen;
     }
 
     static GUIFadeScript Fader(string name, Transform parent)
