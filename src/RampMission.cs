@@ -26,6 +26,7 @@ public class RampMission : BasePickup
 
         if(VehicleHealth.Instance.isAlive && col.tag == "Player")
         {
+            GameEventManager.Instance.MissionCompleted(missionData);
             UpdateProgress(1,1);
             isAccomplished = true;
         }
@@ -46,7 +47,11 @@ public class RampMission : BasePickup
 
         // A landing within the delay makes this a no-op; the flag also blocks later landings.
         if(!isAccomplished)
+        {
             OnFinish(false);
+            GameManager.Instance.AdvanceObjectives(missionData);
+            GameEventManager.Instance.MissionFailed("Mission Failed");
+        }
 
         isAccomplished = true;
 

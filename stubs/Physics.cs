@@ -161,8 +161,10 @@ namespace UnityEngine
             public bool Overlaps(Shape o) => sphere ? o.Touches(center, radius) : o.sphere ? Touches(o.center, o.radius) : box.Intersects(o.box);
         }
 
+        static bool On(Collider c) => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy;
+
         static List<Shape> Live(int mask) =>
-            colliders.FindAll(c => c.enabled && !c.destroyed && (mask & (1 << c.gameObject.layer)) != 0 && c.gameObject.activeInHierarchy)
+            colliders.FindAll(c => On(c) && (mask & (1 << c.gameObject.layer)) != 0)
                 .ConvertAll(c => new Shape(c));
 
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
@@ -224,7 +226,8 @@ namespace UnityEngine
 
         // One fixed step: pairs with a Rigidbody on at least one side that start or stop overlapping get
         // OnTriggerEnter/Exit (when either is a trigger) or OnCollisionEnter/Exit. Pairs whose collider was
-        // disabled, deactivated or destroyed are dropped without a message, as in the engine.
+        // disabled, deactivated or destroyed, also by a handler earlier in the step, are dropped without a
+        // message, as in the engine.
         internal static void Step()
         {
             List<Shape> live = Live(AllLayers);
@@ -254,6 +257,7 @@ namespace UnityEngine
 
         static void Notify(Collider a, Collider b, string phase)
         {
+            if (!On(a) || !On(b)) return;
             bool trigger = a.isTrigger || b.isTrigger;
             Deliver(a, trigger ? "OnTrigger" + phase : "OnCollision" + phase, trigger ? (object)b : new Collision { collider = b });
             Deliver(b, trigger ? "OnTrigger" + phase : "OnCollision" + phase, trigger ? (object)a : new Collision { collider = a });

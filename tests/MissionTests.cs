@@ -37,6 +37,7 @@ public class MissionTests
         CoinCollector coins = StartCoins();
         MissionSign sign = coins.missionSign;
         Assert.Equal("Collect 5 coins (0/5) ", Label(coins));
+        Transform[] before = Object.FindObjectsOfType<Transform>().Where(t => t.name == "Coin").ToArray();
         // The car drives to the nearest coin left until the mission ends.
         for (int i = 0; i < 10 && coins.gameObject.activeSelf; i++)
         {
@@ -44,6 +45,8 @@ public class MissionTests
             DriveTo(Object.FindObjectsOfType<Transform>().Where(t => t.name == "Coin").OrderBy(t => (t.position - car).sqrMagnitude).First());
         }
         Assert.Equal("Collect 5 coins (5/5) ", sign.GetComponent<Text>().text);
+        // Each coin counts once, though more than one of the car's colliders touch it.
+        Assert.Equal(5, before.Count(t => !t.gameObject.activeSelf));
         Assert.False(coins.gameObject.activeSelf);
         Assert.Contains("Collect 5 coins", UIManager.Instance.FinishedMissions);
         TestGame.AssertNoErrors();
@@ -151,6 +154,8 @@ public class MissionTests
         Actions.Drive(p.x, p.z);
         TestGame.Run(0.1f);
         Assert.Equal(landInTime, result);
+        Assert.Equal(landInTime, UIManager.Instance.FinishedMissions.Contains("Jump the ramp"));
+        Assert.Equal(!landInTime, Shown("MISSION FAILED"));
         TestGame.AssertNoErrors();
     }
 
