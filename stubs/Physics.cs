@@ -243,9 +243,8 @@ namespace UnityEngine
             contacts = now;
             foreach (var pair in now)
                 if (!old.ContainsKey(pair.Key)) Notify(pair.Value.Item1, pair.Value.Item2, "Enter");
-            var alive = new HashSet<Collider>(live.ConvertAll(s => s.collider), ReferenceEqualityComparer.Instance);
             foreach (var pair in old)
-                if (!now.ContainsKey(pair.Key) && alive.Contains(pair.Value.a) && alive.Contains(pair.Value.b))
+                if (!now.ContainsKey(pair.Key))
                     Notify(pair.Value.a, pair.Value.b, "Exit");
         }
 
