@@ -44,6 +44,7 @@ public class CarWeaponUI : MonoBehaviour
             if (weapon.name == weaponName)
             {
                 weapon.SetActive(true);
+                primaryWeaponIndex = weapons.IndexOf(weapon);
             }
             else
             {
@@ -62,6 +63,7 @@ public class CarWeaponUI : MonoBehaviour
             if (weapon.name == weaponName)
             {
                 weapon.SetActive(true);
+                secondaryWeaponIndex = sideWeapons.IndexOf(weapon);
             }
             else
             {

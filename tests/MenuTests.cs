@@ -152,6 +152,9 @@ public class MenuTests
         Actions.Click(GameObject.Find("Garage"));
         Engine.Frame();
         Assert.Equal(new[] { "Flamethrower" }, Shown("CarWeapons"));
+        // The cycle steps on from the saved choice shown.
+        Actions.Click(GameObject.Find("WeaponLeft"));
+        Assert.Equal(new[] { "MissileLauncher" }, Shown("CarWeapons"));
         TestGame.AssertNoErrors();
     }
 
