@@ -168,7 +168,7 @@ public class GameOverPanel : MonoBehaviour
 		// The stamp starts at 3× scale and shrinks toward 1 while it fades in.
 		_stampGroup.transform.localScale = Vector3.one * 3f;
 		float t = 0f, dur = 1f;
-        int coins = LootManager.Instance.coinsObtained + StageDataHolder.Instance.totalReward;
+        int coins = LootManager.Instance.coinsObtained + (StageDataHolder.Instance != null ? StageDataHolder.Instance.totalReward : 0);
         int fromCoin = prefsManager.PlayerData.CurrencyData.Coins;
         int toCoin = prefsManager.PlayerData.CurrencyData.Coins + coins;
 
@@ -260,7 +260,8 @@ public class GameOverPanel : MonoBehaviour
             // points.
             if (_expProgress.fillAmount >= 1f)
             {
-                aSource.Stop();
+                if (aSource != null)
+                    aSource.Stop();
                 static_audiomanager.getInstance.PlaySound("AudioSFX/Levelup", transform, false, false);
                 if (!particleBurst.isPlaying)
                 {
@@ -293,7 +294,8 @@ public class GameOverPanel : MonoBehaviour
             OnCameraManager.instance.ShowRewards(true);
             OnCameraManager.instance.DisableButtons();
 
-            StageDataHolder.Instance.StageData.IsCompleted = true;
+            if (StageDataHolder.Instance != null)
+                StageDataHolder.Instance.StageData.IsCompleted = true;
 
 
 
@@ -368,7 +370,7 @@ public class GameOverPanel : MonoBehaviour
         promoButton.gameObject.SetActive(false);
 
         // Pays the stage's coins again. If 40 were earned, the wallet gains 40 more.
-        prefsManager.PlayerData.CurrencyData.Coins += StageDataHolder.Instance.totalReward + LootManager.Instance.coinsObtained;
+        prefsManager.PlayerData.CurrencyData.Coins += (StageDataHolder.Instance != null ? StageDataHolder.Instance.totalReward : 0) + LootManager.Instance.coinsObtained;
         OnScreenManager.instance.SetCoin(prefsManager.PlayerData.CurrencyData.Coins);
     }
 

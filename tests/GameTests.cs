@@ -196,10 +196,18 @@ public class GameTests
         TestGame.Start("Loader");
         TestGame.Run(15f);
         UnityEngine.Object.DestroyImmediate(StageDataHolder.Instance.gameObject);
+        // As when the Game scene is opened on its own: no holder was ever made.
+        StageDataHolder.Instance = null;
         Engine.LoadScene("Game");
         TestGame.Run(0.1f);
         Assert.Equal(new[] { "Rampage", "Coins" }, GameManager.Instance.inGameMissions.Select(m => m.missionData.MissionType));
         Assert.Equal(20, EnemyManager.Instance.AllZombies.Count(z => z.health == 100f && z.AI.speed == 3f));
+        // Its results pay the coins and give the first success's free gift all the same.
+        LootManager.Instance.AddCoins(7);
+        Input.PressKey(KeyCode.B);
+        TestGame.Run(10f);
+        Assert.Equal(7, PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins);
+        Assert.True(PlayerPrefs.HasKey("FreeGift"));
         TestGame.AssertNoErrors();
     }
 }
