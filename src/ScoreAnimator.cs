@@ -70,10 +70,10 @@ public class ScoreAnimator : MonoBehaviour {
             if (displayMultiplier == 1)
                 multiplierGroup.alpha = 0.5f;
             else
-                multiplierGroup.alpha = 1 - ((1) / displayMultiplier);
+                multiplierGroup.alpha = 1 - ((1f) / displayMultiplier);
 
             multiplierText.text = "x" + displayMultiplier.ToString();
-            multiplierText.color = Color.Lerp(Color.yellow * 0.5f + Color.red, Color.red, displayMultiplier / 3);
+            multiplierText.color = Color.Lerp(Color.yellow * 0.5f + Color.red, Color.red, displayMultiplier / 3f);
             multiplierBar.color = new Color(multiplierText.color.r, multiplierText.color.g, multiplierText.color.b, 0.4f);
             multiplierTextBG.text = multiplierText.text;
         }
