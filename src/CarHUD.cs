@@ -29,6 +29,7 @@ public class CarHUD : MonoBehaviour
     public AirstrikeDisplay _airstrikePanel;
 
     private int vigRedInstances;
+    private int bloodRuns;
     #endregion
 
     #region INIT
@@ -116,13 +117,13 @@ public class CarHUD : MonoBehaviour
         // Each call raises the count, and an older run stops once a newer one starts, so only the
         // latest drives the overlay.
         vigRedInstances++;
-        int instanceCache = vigRedInstances;
+        int instanceCache = ++bloodRuns;
 
         while (t < dur)
         {
             t += Time.deltaTime;
 
-            if(instanceCache < vigRedInstances)
+            if(instanceCache < bloodRuns)
             {
                 vigRedInstances -= 1;
                 yield break;
