@@ -93,6 +93,7 @@ public class BlockSpawnerController : MonoBehaviour
         if(limit > 0)
         {
             _limit = limit;
+            _spawnCounter = 0;
             limitedSpawning = true;
         }   
     }

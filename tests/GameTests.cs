@@ -118,6 +118,29 @@ public class GameTests
     }
 
     /// <summary>
+    /// A block's spawn limit stops its points after that many releases, counted anew for each limit.
+    /// </summary>
+    [Fact]
+    public void ABlocksSpawnLimitStopsItsPointsAfterThatManyReleases()
+    {
+        Ride(d => d.ZombiesCount = 1);
+        GameObject.Find("Laser").SetActive(false);
+        GameObject.Find("TeslaCoil").SetActive(false);
+        TestGame.Run(2f);
+        CityBlock block = City.currentBlock;
+        SpawnPoint point = block.GetComponentInChildren<SpawnPoint>();
+        foreach (int limit in new[] { 1, 2 })
+        {
+            block.ToggleSpawningAtBlock(true, true);
+            block.LimitZombieSpawning(limit);
+            block.RespawnZombie(EnemyManager.Instance.AllZombies[0]);
+            TestGame.Run(1.5f);
+            Assert.Equal(limit == 2, point.canSpawn);
+        }
+        TestGame.AssertNoErrors();
+    }
+
+    /// <summary>
     /// One zombie standing 6 units ahead of the car, only the named weapon mounted ("both" keeps
     /// both); it is hit only while the car runs.
     /// </summary>
