@@ -13,13 +13,13 @@ public class InterSectionController : MonoBehaviour
     #region InterSections
 
     /// <summary>
-    /// Hides the side block when this intersection has children, then parents a new exit from
+    /// Hides the side block when this intersection holds one, then parents a new exit from
     /// BlockFactory here.
     /// </summary>
     public void OpenExit()
     {
        
-        if(transform.childCount > 0)
+        if(prefab != null)
         {
             prefab.gameObject.SetActive(false);
         }

@@ -49,6 +49,12 @@ public class GameTests
             Assert.Equal(b.exitDirections.Count, b.childBlocks.Count);
             Assert.All(b.GetExitTransforms(), t => Assert.True(t.GetComponent<InterSectionController>().exit.activeSelf));
         }
+
+        // A slot reset while its pieces and waypoint are still under it opens a new exit.
+        InterSectionController slot = start.GetExitTransforms()[0].GetComponent<InterSectionController>();
+        slot.Reset();
+        slot.OpenExit();
+        Assert.True(slot.exit.activeSelf);
         TestGame.AssertNoErrors();
     }
 
