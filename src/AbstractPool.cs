@@ -238,7 +238,7 @@ public abstract class AbstractPool<T> : MonoBehaviour
 		T unit = default(T);
 		for (int i = 0; i < pooledObjects.Length; i++)
 		{
-			if (pooledObjects[i][0].name.Contains(name))
+			if (pooledObjects[i][0].name == name)
 			{
 				for (int j = 0; j < pooledObjects[i].Count; j++)
 				{

@@ -33,6 +33,10 @@ public class CityRulesTests
         WorldText[] got = Enumerable.Range(0, 20).Select(_ => WorldTextPool.instance.GetUnit()).ToArray();
         Assert.Equal(10, got.Take(10).Distinct().Count());
         Assert.Equal(got.Take(10), got.Skip(10));
+        // Asked by index, a pool gives that prefab even when an earlier prefab's name holds its name.
+        var pool = new CityObjects.CityObjectsPool.CityPrefabPool(new[] { new GameObject("Rampage"), new GameObject("Ramp") }, 1, null, "Names");
+        pool.CreatePoolForPrefabs();
+        Assert.Equal("Ramp", pool.GetUnit(1).name);
     }
 
     [Fact]

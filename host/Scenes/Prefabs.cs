@@ -39,8 +39,7 @@ public static class Prefabs
     public static GameObject[] Pickups => Get("Pickups", () => new[] { MakePickup<CurrencyPickup>("CoinPickup"), MakePickup<RepairPickup>("RepairPickup") });
 
     /// <summary>
-    /// One per mission type, named so MissionPool.GetUnit finds it by MissionType ("Ramp" before
-    /// "Rampage", whose name also holds "Ramp").
+    /// One per mission type, named so MissionPool.GetUnit finds it by MissionType.
     /// </summary>
     public static GameObject[] Missions => Get("Missions", () => new[]
     {
