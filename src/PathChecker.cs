@@ -28,8 +28,8 @@ public class PathChecker : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One check is done per request. Each direction whose point has any collider within 10 units
-	/// is recorded as closed, and then listeners are notified.
+	/// One check is done per request. Each direction whose point has a block collider (layer 12)
+	/// within 10 units is recorded as closed, and then listeners are notified.
 	/// </summary>
 	void FixedUpdate()
 	{
@@ -37,7 +37,7 @@ public class PathChecker : MonoBehaviour
 		{
 			foreach(PathCollider path in colliderGroup)
 			{
-				if(Physics.CheckSphere(path.transform.position,10))
+				if(Physics.CheckSphere(path.transform.position,10,layermask))
 				{
 					// closedBlocks builds up across checks until ResetChecker is called, so a
 					// repeated direction is added again.

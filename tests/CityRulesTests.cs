@@ -67,8 +67,9 @@ public class CityRulesTests
     }
 
     /// <summary>
-    /// A new block far out in the city with some of its neighbours' places taken gets its two
-    /// exits, valued 1..5, only toward free places; with too few free it gets fewer.
+    /// A new block far out in the city with some of its neighbours' places taken (by blocks, on
+    /// layer 12) gets its two exits, valued 1..5, only toward free places, unrelated objects there
+    /// aside; with too few free it gets fewer.
     /// </summary>
     [Theory]
     [InlineData(0, 2)]
@@ -81,8 +82,9 @@ public class CityRulesTests
         Vector3[] around = { Vector3.forward, Vector3.back, Vector3.right, Vector3.left };
         for (int i = 0; i < taken; i++)
         {
-            new GameObject("Taken").AddComponent<BoxCollider>().transform.position = at + around[i] * Prefabs.BlockSize;
+            new GameObject("Taken") { layer = 12 }.AddComponent<BoxCollider>().transform.position = at + around[i] * Prefabs.BlockSize;
         }
+        new GameObject("Other").AddComponent<BoxCollider>().transform.position = at + around[3] * Prefabs.BlockSize;
         CityBlock block = BlockFactory.Instance.GenerateBlock(Vector3.zero, ExitDirection.North, 2);
         block.transform.position = at;
         BlockFactory.Instance.OpenExitPaths(block);

@@ -47,13 +47,14 @@ public static class Prefabs
     });
 
     /// <summary>
-    /// A block: its trigger, the center slot and four sides of eight intersection slots. Slot i of a
-    /// side lines up with slot 7 - i of the facing side of the next block.
+    /// A block: its trigger (block layer 12, where path checkers look), the center slot and four
+    /// sides of eight intersection slots. Slot i of a side lines up with slot 7 - i of the facing
+    /// side of the next block.
     /// </summary>
     static GameObject MakeCityBlock()
     {
         GameObject go = Prefab("CityBlock");
-        Box(go, new Vector3(BlockSize, 10f, BlockSize), true);
+        Box(go, new Vector3(BlockSize, 10f, BlockSize), true, 12);
         CityBlock block = go.AddComponent<CityBlock>();
         block.centerBlock = Make<CenterBlockController>("Center", go.transform);
         block.northExit = Side("North", go.transform, 0f);
