@@ -34,14 +34,16 @@ namespace CityObjects
             // look pools up by (int)type.
             for(int i = 0; i < objectType.Length; i++ )
             {
+                // Pools made on an earlier enable are kept with their objects.
+                if (pools.ContainsKey(i))
+                    continue;
+
                 CityPrefabPool pool = new CityPrefabPool
                     (DerivePrefab(i),
                      blockLimits[i],
                      transform,
                      objectType[i].ToString());
                 
-                // Dictionary.Add throws on a duplicate key, so a second OnEnable on the same
-                // object fails here while the pools are still registered.
                 pools.Add(i, pool);
                 
             }
