@@ -95,15 +95,15 @@ public class MultiPoolManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggling enabled re-runs OnEnabled, which refills missing objects. The loop stops at the
-    /// first disabled pool, skipping the rest and the city pools.
+    /// Toggling enabled re-runs OnEnabled, which refills missing objects. Disabled pools are
+    /// skipped.
     /// </summary>
     public void RefreshPools()
     {
         for (var i = 0; i < childComponents.Length; i++)
         {
             if (!((Behaviour)childComponents[i]).enabled)
-                return;
+                continue;
 
             ((Behaviour)childComponents[i]).enabled = false;
             ((Behaviour)childComponents[i]).enabled = true;
@@ -318,7 +318,7 @@ public class MultiPoolManager : MonoBehaviour
             {
                 yield return StartCoroutine(CityObjects.CityObjectsPool.instance.pools[i].CreatePrefabsPerFrame());
                 if (fill != null)
-                    fill.fillAmount = Mathf.Lerp(0.3f, 0f, i / 3f);
+                    fill.fillAmount = Mathf.Lerp(0.3f, 0f, (float)i / CityObjects.CityObjectsPool.instance.pools.Count);
             }
         }
 
