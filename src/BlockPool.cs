@@ -21,7 +21,7 @@ public class BlockPool : AbstractPool<CityBlock> {
 			hasInstance = base.initialized;
 		}
 		else{
-			hasInstance = base.initialized;
+			hasInstance = BlockPool.instance.initialized;
 			base.OnEnabled();
 		}
 	}
