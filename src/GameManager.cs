@@ -284,6 +284,7 @@ public class GameManager : MonoBehaviour
         GameObject startTransform = new GameObject();
 
         pathDrawer.PreStartPathFinding(VehicleHealth.Instance.transform, targetDestination);
+        Destroy(startTransform);
     }
 
     public void StopPathDrawing()
