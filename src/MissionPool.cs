@@ -21,7 +21,7 @@ public class MissionPool : AbstractPool<BaseMission>
         }
 		else
 		{
-            hasInstance = initialized;
+            hasInstance = instance.initialized;
             base.OnEnabled();
         }
 
