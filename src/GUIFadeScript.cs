@@ -19,16 +19,18 @@ public class GUIFadeScript : MonoBehaviour
 
     /// <summary>
     /// Speed is alpha per second: 2 takes an alpha of 0 to 1 in about 0.5 s. Speed must be positive
-    /// or the loop never ends.
+    /// or the loop never ends. A new fade stops the one still running.
     /// </summary>
     public void FadeIn(float speed)
     {
+        StopAllCoroutines();
         StartCoroutine(FadeToBlack(speed));
     }
 
     public void FadeOut(float speed)
     {
         if (this.gameObject == null || !this.gameObject.activeSelf) return;
+        StopAllCoroutines();
         StartCoroutine(FadeOutIEnumerator(speed));
     }
 

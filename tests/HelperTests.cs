@@ -105,6 +105,12 @@ public class HelperTests
         Find<GUIFadeScript>("Fader").FadeOut(2f);
         TestGame.Run(0.6f);
         Assert.True(Find<CanvasGroup>("Fader").alpha <= 0f);
+        // A fade started while the other still runs takes over instead of stalling against it.
+        Find<GUIFadeScript>("Fader").FadeIn(2f);
+        TestGame.Run(0.1f);
+        Find<GUIFadeScript>("Fader").FadeOut(2f);
+        TestGame.Run(0.2f);
+        Assert.True(Find<CanvasGroup>("Fader").alpha <= 0f);
         Assert.Contains("20.0 ms (50 fps)", Actions.Screen());
 
         // The info box fades in real time, also while the game is paused.
