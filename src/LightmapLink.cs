@@ -141,7 +141,8 @@ public class LightmapLink : MonoBehaviour
         // null here.
         data.lightmapNear = data.lightmapNear ?? new Texture2D(2, 2);//2.8執行期間貼圖爲Null會造成光照失常問題
         data.lightmapFar = (Texture2D)Resources.Load(info.lightmapFar2D_Path, typeof(Texture2D));
-        return data;
+        // A far map that cannot be loaded gives no data, so the info is skipped, not rebound.
+        return data.lightmapFar != null ? data : null;
     }
 
     /// <summary>

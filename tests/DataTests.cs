@@ -142,13 +142,15 @@ public class DataTests
     public void LightmapLinkRelinksRenderersToTheRebuiltSortedList()
     {
         TestGame.Start();
-        Texture2D lm0 = new Texture2D(2, 2) { name = "LM0" }, lm1 = new Texture2D(2, 2) { name = "LM1" };
+        Texture2D lm0 = new Texture2D(2, 2) { name = "LM0" }, lm1 = new Texture2D(2, 2) { name = "LM1" }, lm2 = new Texture2D(2, 2) { name = "LM2" };
         Resources.Register("Maps/LM0", lm0);
         Resources.Register("Maps/LM1", lm1);
-        LightmapSettings.lightmaps = new[] { new LightmapData { lightmapFar = lm0 }, new LightmapData { lightmapFar = lm1 } };
+        // LM2 is not under Resources: its renderer is left unlinked and the rest still relink.
+        LightmapSettings.lightmaps = new[] { new LightmapData { lightmapFar = lm0 }, new LightmapData { lightmapFar = lm1 }, new LightmapData { lightmapFar = lm2 } };
         LightmapLink link = Make<LightmapLink>("Block", null);
         link.staticPath = "Assets/Resources/Maps/";
-        MeshRenderer wall = Make<MeshRenderer>("Wall", link.transform), roof = Make<MeshRenderer>("Roof", link.transform);
+        MeshRenderer wall = Make<MeshRenderer>("Wall", link.transform), roof = Make<MeshRenderer>("Roof", link.transform), door = Make<MeshRenderer>("Door", link.transform);
+        door.lightmapIndex = 2;
         wall.lightmapIndex = 1;
         wall.lightmapScaleOffset = new Vector4(0.5f, 0.5f, 0f, 0.5f);
         roof.lightmapIndex = 0;
@@ -156,12 +158,13 @@ public class DataTests
 
         // As in another scene: no lightmaps loaded and the renderers unlinked.
         LightmapSettings.lightmaps = new LightmapData[0];
-        wall.lightmapIndex = roof.lightmapIndex = -1;
+        wall.lightmapIndex = roof.lightmapIndex = door.lightmapIndex = -1;
         wall.lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
         link.BindInfo();
         Assert.Equal(new[] { "LM0", "LM1" }, LightmapSettings.lightmaps.Select(d => d.lightmapFar.name));
         Assert.Equal(1, wall.lightmapIndex);
         Assert.Equal(0, roof.lightmapIndex);
+        Assert.Equal(-1, door.lightmapIndex);
         Assert.Equal(new Vector4(0.5f, 0.5f, 0f, 0.5f), wall.lightmapScaleOffset);
 
         link.ClearData(link.transform);
