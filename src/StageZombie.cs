@@ -29,7 +29,7 @@ public class StageZombie : MonoBehaviour
 
 	private void Awake()
 	{
-		// A component disabled in the scene skips setup, and its Start does not run either.
+		// A component disabled in the scene skips setup here; its Start does it once it is enabled.
 		if (!enabled)
 		{
 			return;
@@ -49,6 +49,10 @@ public class StageZombie : MonoBehaviour
 
 	void Start()
 	{
+		if (zombies == null)
+		{
+			Awake();
+		}
 		GetZombieObject().SetActive(true);
 		activeAnimate.Play();
 	}

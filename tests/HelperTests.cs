@@ -234,6 +234,9 @@ public class HelperTests
             StageZombie figure = Make<StageZombie>("Figure", null);
             figure.zombieType = ZombieType.Brute;
             foreach (string kind in new[] { "Brute", "Ranged", "Suicide", "Walker" }) Make<Animation>(kind, figure.transform).clip = new AnimationClip();
+            StageZombie late = Make<StageZombie>("LateFigure", null);
+            (late.zombieType, late.enabled) = (ZombieType.Brute, false);
+            foreach (string kind in new[] { "Brute", "Ranged", "Suicide", "Walker" }) Make<Animation>(kind, late.transform).clip = new AnimationClip();
             Make("Head", null, typeof(Animator), typeof(HeadForceAnimator));
             Make("Sky", null, typeof(RotateCameraInEdit), typeof(BuildingLot), typeof(StageWorld));
             Make("Optimizer", null, typeof(ParticleSystem), typeof(ParticleOptimizer));
@@ -263,6 +266,10 @@ public class HelperTests
         Assert.Null(GameObject.Find("From"));
         Assert.Equal(new[] { "Brute" }, GameObject.Find("Figure").GetComponentsInChildren<Animation>().Select(a => a.name));
         Assert.Equal(WrapMode.Loop, Find<Animation>("Brute").clip.wrapMode);
+        // A figure switched off in the scene shows its one figure once switched on.
+        Find<StageZombie>("LateFigure").enabled = true;
+        Engine.Frame();
+        Assert.Equal(new[] { "Brute" }, GameObject.Find("LateFigure").GetComponentsInChildren<Animation>().Select(a => a.name));
         Assert.True(Find<Animator>("Head").GetBool("isShown"));
         Transform sky = GameObject.Find("Sky").transform;
         Quaternion turned = sky.rotation * Quaternion.Euler(0f, 1f, 0f);
