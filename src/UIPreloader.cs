@@ -18,22 +18,25 @@ public class UIPreloader : MonoBehaviour
 
     private void Start()
     {
-        PreloadTextures();
+        StartCoroutine(PreloadTextures());
     }
 
-    private void PreloadTextures()
+    private IEnumerator PreloadTextures()
     {
 		foreach(Sprite sprite in spritesToLoad)
 		{
 			preloaderImage.sprite = sprite;
+			yield return null;
 		}
 		
 		foreach(Font font in fontsToLoad)
 		{
 			preloaderText.font = font;
 			preloaderText.text = textGroup1;
+			yield return null;
 			// The text is set twice so both groups get rendered with each font.
 			preloaderText.text = textGroup2;
+			yield return null;
 		}
 
         StartCoroutine(DestroySelf());

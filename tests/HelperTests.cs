@@ -167,20 +167,26 @@ public class HelperTests
     [Fact]
     public void PreloadersUseTheirAssetsThenClearUp()
     {
-        Sprite last = new Sprite();
-        Image image = null;
+        (Sprite first, Sprite last, Font font) = (new Sprite(), new Sprite(), new Font());
+        (Image image, Text text) = (null, null);
         Scene(() =>
         {
             UIPreloader ui = Make<UIPreloader>("UIPreloader", null);
-            (ui.preloaderText, ui.preloaderImage) = (Label("PreloadText", ui.transform), image = Img("PreloadImage", ui.transform));
-            (ui.spritesToLoad, ui.fontsToLoad) = (new[] { new Sprite(), last }, new[] { new Font() });
+            (ui.preloaderText, ui.preloaderImage) = (text = Label("PreloadText", ui.transform), image = Img("PreloadImage", ui.transform));
+            (ui.spritesToLoad, ui.fontsToLoad) = (new[] { first, last }, new[] { font, new Font() });
             Preloader preloader = Make<Preloader>("Preloader", null);
             preloader.quad = Make<MeshRenderer>("Quad", preloader.transform);
             (preloader.materialsToLoad, preloader.preloaderCamera) = (new[] { Mat("First"), Mat("Last") }, Cam("PreloadCamera", null));
             Make<EventSystemChecker>("Checker", null).eventSystem = Prefab("EventSystem", typeof(EventSystem));
             Make<MenuSceneLoader>("MenuLoader", null).menuUI = Prefab("MenuUI");
         });
+        // Each sprite, and each font with each letter group, is shown for a frame.
+        Assert.Same(first, image.sprite);
+        Engine.Frame();
         Assert.Same(last, image.sprite);
+        Engine.Frame();
+        Assert.True(text.font == font && text.text.StartsWith("abc"));
+        TestGame.Run(0.2f);
         Assert.Null(GameObject.Find("UIPreloader"));
         Assert.Equal("Last", Find<MeshRenderer>("Quad").material.name);
         Assert.Null(GameObject.Find("PreloadCamera"));
