@@ -9,18 +9,19 @@ public class Preloader : MonoBehaviour
 
 	void Start () 
 	{
-		PreloadTextures();
+		StartCoroutine(PreloadTextures());
 	}
 	
 	/// <summary>
-	/// Each material is assigned to the quad once so it gets loaded. Only the last one stays, and
+	/// Each material is shown on the quad for a frame so it gets loaded. Only the last one stays, and
 	/// the children are removed five seconds later.
 	/// </summary>
-	void PreloadTextures()
+	IEnumerator PreloadTextures()
 	{
 		foreach(Material mat in materialsToLoad)
 		{
 			quad.GetComponent<Renderer>().material = mat;
+			yield return null;
 		}
 
 		StartCoroutine(DestroyQuads());
