@@ -76,7 +76,7 @@ public class WorldProgressUI : MonoBehaviour
             yield return Yielders.EndOfFrame;
 
             _image.color = Color.Lerp(_imCol, new Color(_imCol.r, _imCol.g, _imCol.b, 0f), t / duration);
-            _imageParent.color = Color.Lerp(_imParentCol, new Color(_imCol.r, _imCol.g, _imCol.b, 0f), t / duration);
+            _imageParent.color = Color.Lerp(_imParentCol, new Color(_imParentCol.r, _imParentCol.g, _imParentCol.b, 0f), t / duration);
             // Scales the frame from 1x up to 2x over the two-second fade.
             _imageParent.transform.localScale = Vector3.one + Vector3.one * (t / duration);
         }
