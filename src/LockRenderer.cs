@@ -30,7 +30,7 @@ public class LockRenderer : MonoBehaviour
             m.material = mat;
         }
 
-        // Hidden objects are not reactivated by Unlock.
+        // Unlock shows the hidden objects again.
         DisableObjects();
     }
 
@@ -42,6 +42,17 @@ public class LockRenderer : MonoBehaviour
             // Relies on materials lining up index for index with meshRenderers, which only holds
             // after one Initialize.
             m.material = materials[i];
+        }
+
+        if (gameObjects != null)
+        {
+            foreach (GameObject go in gameObjects)
+            {
+                if (go != null)
+                {
+                    go.SetActive(true);
+                }
+            }
         }
     }
 

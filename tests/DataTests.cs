@@ -91,6 +91,7 @@ public class DataTests
         Assert.False(laser.transform.GetChild(0).gameObject.activeSelf);
         shelf.Unlock(" Laser ");
         Assert.Same(paint, laser.material);
+        Assert.True(laser.transform.GetChild(0).gameObject.activeSelf);
     }
 
     [Theory]
