@@ -19,16 +19,24 @@ public class SpawnPoint : MonoBehaviour
 
 	/// <summary>
 	/// The queue is emptied on both enable and disable, so queued zombies never carry over a
-	/// toggle.
+	/// toggle; they are let go (isQueued false), so a block can queue them again.
 	/// </summary>
 	void OnEnable()
 	{
+		foreach (BaseZombie zombie in zombieQueue)
+		{
+			zombie.isQueued = false;
+		}
 		zombieQueue.Clear();
         StartCoroutine("Spawner");
 	}
 
 	void OnDisable()
 	{
+		foreach (BaseZombie zombie in zombieQueue)
+		{
+			zombie.isQueued = false;
+		}
 		zombieQueue.Clear();
         StopCoroutine("Spawner");
 	}
@@ -62,6 +70,10 @@ public class SpawnPoint : MonoBehaviour
         while(zombieQueue.Count > 0)
         {
             zombieTransformHolder = zombieQueue.Dequeue() as BaseZombie;
+            if(zombieTransformHolder == null)
+            {
+                continue;
+            }
             zombieTransformHolder.isQueued = false;
             CityManager.Instance.currentBlock.RespawnZombie(zombieTransformHolder);
         }
@@ -69,8 +81,8 @@ public class SpawnPoint : MonoBehaviour
     }
 
     /// <summary>
-    /// Releases at most one zombie per run, then waits spawnDelay and starts itself again, so it
-    /// keeps looping while enabled.
+    /// Releases at most one zombie per run, then waits spawnDelay and starts itself again by name,
+    /// so it keeps looping while enabled and OnDisable's StopCoroutine ends it.
     /// </summary>
     IEnumerator Spawner()
     {
@@ -82,6 +94,8 @@ public class SpawnPoint : MonoBehaviour
             if(zombieTransformHolder == null)
             {
 				yield return null;
+				StartCoroutine("Spawner");
+				yield break;
             }
 
             // The zombie is moved to this point before its components are re-enabled.
@@ -97,7 +111,7 @@ public class SpawnPoint : MonoBehaviour
         }
 
         yield return Yielders.Get(spawnDelay);
-        StartCoroutine(Spawner());
+        StartCoroutine("Spawner");
 
     }
 

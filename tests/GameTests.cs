@@ -98,6 +98,15 @@ public class GameTests
 
         CityBlock next = City.blockList[2];
         Actions.Drive(next.transform.position.x, next.transform.position.z);
+        // Switched off and on, the block's spawn points let their zombies go, so they can be queued
+        // again, and each runs one spawn loop; a zombie destroyed in the queue is passed over.
+        SpawnPoint[] points = next.GetComponentsInChildren<SpawnPoint>();
+        BaseZombie[] queued = points.SelectMany(p => p.zombieQueue.Cast<BaseZombie>()).ToArray();
+        foreach (SpawnPoint p in points) { p.enabled = false; p.enabled = true; }
+        foreach (BaseZombie z in queued) points[0].PushZombie(z);
+        UnityEngine.Object.Destroy(queued[0].gameObject);
+        TestGame.Run(1.1f);
+        Assert.Single(queued, z => z.gameObject.activeSelf);
         TestGame.Run(2f);
         Assert.NotEmpty(Out);
         Assert.All(Out, z => Assert.InRange(Vector3.Distance(z.transform.position, next.transform.position), 0f, 30f));
