@@ -55,8 +55,8 @@ public class TeslaTargeter : Weapon {
 		if (IsEnabled ()){
 			Collider[] collidersInRange = Physics.OverlapSphere(transform.position, weaponRange, enemyLayerMask);
 			if (isSeeking) {
-				// The loop does not stop at the first match, so the last visible target in the
-				// array is the one kept.
+				// The loop stops at the first match, so the first visible target in the array is
+				// the one kept.
 				foreach (Collider col in collidersInRange) {
 					enemy = col.GetComponent<BaseZombie>();
 					if (enemy != null && enemy.AI.lifeState == BreadcrumbAi.Ai.LIFE_STATE.IsAlive) {
@@ -64,6 +64,7 @@ public class TeslaTargeter : Weapon {
 						if (CanHitTarget()) {
 							isIdle = false;
 							isSeeking = false;
+							break;
                         }
                     } else {
 						car = col.GetComponent<ObstacleCar>();
@@ -72,6 +73,7 @@ public class TeslaTargeter : Weapon {
 							if (CanHitTarget()) {
 								isIdle = false;
 								isSeeking = false;
+								break;
                             }
 						}
 					}

@@ -57,6 +57,10 @@ public class WeaponRotation : Weapon
 						}
 					}
 				}
+				// No live zombie in sight: the beam is hidden.
+				if (isSeeking) {
+					laserBeam.EnableLine(false, glitterParticle);
+				}
 			}else {
 				// With no enemies in the sphere, the beam is hidden and reset.
 				laserBeam.EnableLine(false, glitterParticle);

@@ -156,8 +156,8 @@ public class GameTests
     }
 
     /// <summary>
-    /// One zombie standing 6 units ahead of the car, only the named weapon mounted ("both" keeps
-    /// both); it is hit only while the car runs.
+    /// One zombie standing 6 units ahead of the car and one behind a building, only the named
+    /// weapon mounted ("both" keeps both); the first is hit only while the car runs.
     /// </summary>
     [Theory]
     [InlineData("Laser", "running", true)]
@@ -167,7 +167,7 @@ public class GameTests
     [InlineData("both", "over", false)]
     public void TheCarsWeaponsHitAZombieInRangeOnlyWhileTheCarRuns(string weapon, string state, bool hit)
     {
-        Ride(d => d.ZombiesCount = 1);
+        Ride(d => d.ZombiesCount = 2);
         TestGame.Run(0.1f);
         foreach (string w in new[] { "Laser", "TeslaCoil" })
         {
@@ -180,8 +180,19 @@ public class GameTests
         TestGame.Run(2f);
         zombie.AI.speed = 0f;
         zombie.transform.position = new Vector3(0f, 0f, 6f);
+        // The other zombie, later in the scan, stands behind a building (layer 13).
+        BaseZombie hidden = EnemyManager.Instance.AllZombies[1];
+        hidden.AI.speed = 0f;
+        hidden.transform.position = new Vector3(0f, 0f, -8f);
+        GameObject building = new GameObject("Building") { layer = 13 };
+        building.AddComponent<BoxCollider>().size = new Vector3(6f, 4f, 1f);
+        building.transform.position = new Vector3(0f, 0f, -4f);
         TestGame.Run(2f);
         Assert.Equal(hit, zombie.health < 100f || EnemyManager.Instance.killCounter > 0);
+        // Behind the building too, the zombie is out of sight and the laser beam goes off.
+        zombie.transform.position = new Vector3(0f, 0f, -8f);
+        TestGame.Run(0.5f);
+        Assert.Null(GameObject.Find("Line"));
         TestGame.AssertNoErrors();
     }
 
