@@ -16,7 +16,7 @@ public class BasePickup : BaseMission
         missionName = "Coins";
         missionTitle = "Basic Pickup";
 
-        if (eventPointName != string.Empty || eventPointName != null)
+        if (eventPointName == string.Empty || eventPointName == null)
         {
             eventPointName = "PickupPoints";
         }
