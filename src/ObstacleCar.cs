@@ -63,7 +63,7 @@ public class ObstacleCar : MonoBehaviour
     {
         
         isDestroyed = false;
-        LayerMask.NameToLayer("ObstacleCar");
+        gameObject.layer = LayerMask.NameToLayer("ObstacleCar");
         if (carMaterial)
             carMaterial.color = Color.white;
     }
@@ -74,7 +74,7 @@ public class ObstacleCar : MonoBehaviour
 		// Guards so effects, damage and score happen once until ResetState clears the flag.
 		if (!isDestroyed)
 		{
-		    LayerMask.NameToLayer("Obstacle");
+		    gameObject.layer = LayerMask.NameToLayer("Obstacle");
 			
 			isDestroyed = true;			
 			CameraEffects.GetInstance.ShakeCamera(0.5f, Vector3.zero);

@@ -114,12 +114,13 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 
-        // Names the engine does not know yet get the next free user layer (8..31).
+        // Names the engine does not know yet get the highest free user layer (31..8), clear of the
+        // low layers that the game's masks name by number (zombies 9, blocks 12, buildings 13).
         public static int NameToLayer(string name)
         {
             int i = Array.IndexOf(names, name);
             if (i >= 0) return i;
-            i = Array.FindIndex(names, 8, n => n == null);
+            i = Array.FindLastIndex(names, 31, 24, n => n == null);
             if (i >= 0) names[i] = name;
             return i;
         }
