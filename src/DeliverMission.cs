@@ -74,8 +74,10 @@ public class DeliverMission : BaseMission {
         missionGiver.gameObject.SetActive(true);
         missionGiver.localPosition = new Vector2(0, -2);
         // The giver leaves the list so it cannot also become a delivery point; it is added back on
-        // completion.
+        // completion or failure.
         npcs.Remove(missionGiver);
+        // A giver that was a delivery point in an earlier run keeps no delivery handler.
+        missionGiver.GetComponent<DeliverCollision>().OnPlayerCollided -= OnDeliverySuccess;
         
 
         ShowProgressBar("Get the packages.", "Objective");
@@ -124,6 +126,7 @@ public class DeliverMission : BaseMission {
             if (timeLeft <= 0)
             {
                 timerEnabled = false;
+                npcs.Add(missionGiver);
                 HideProgressBar();
                 VehicleHealth.Instance.Stop();
                 GameEventManager.Instance.MissionFailed("You messed up!");

@@ -199,6 +199,10 @@ public class MissionTests
         Assert.False(VehicleHealth.Instance.Car.isStarted);
         Assert.True(Shown("YOU MESSED UP!"));
         Assert.Empty(UIManager.Instance.FinishedMissions);
+        // Started again, no survivor of the failed run is left standing.
+        rescue.gameObject.SetActive(false);
+        rescue.gameObject.SetActive(true);
+        Assert.Empty(Object.FindObjectsOfType<DeliverCollision>());
         TestGame.AssertNoErrors();
     }
 
