@@ -153,7 +153,7 @@ public class DefendMission : BaseMission
         currentHealth--;
         // Both operands are floats here, so the division is not truncated to zero.
         ShowHealth(currentHealth / maxHealth);
-        if(currentHealth <=0)
+        if(currentHealth <=0 && !completed)
         {
             OnFinish(false);
             StopCoroutine("GradualDamage");
@@ -205,6 +205,7 @@ public class DefendMission : BaseMission
         attackerList.Clear();
         ticker = 0;
         currentHealth = maxHealth;
+        _delayedAutoHideInstances = 0;
     }
 
     public void ShowHealth(float t)

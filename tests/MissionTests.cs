@@ -90,6 +90,8 @@ public class MissionTests
     public void DefendPointShowsOneModelAndFallsToZombiesWithANuke()
     {
         DefendMission defend = Play<DefendMission>(1);
+        int ends = 0;
+        defend.OnFinished += s => ends++;
         Assert.Single(defend.transform.Find("Models").Cast<Transform>(), m => m.gameObject.activeSelf);
         Assert.All(EnemyManager.Instance.AllZombies, z => Assert.Equal(defend.transform, z.AI.trueTarget));
         Assert.StartsWith("Defend the point: (29", Label(defend));
@@ -113,6 +115,8 @@ public class MissionTests
         TestGame.Run(2f);
         Assert.Equal(label, Label(defend));
         Assert.Empty(UIManager.Instance.FinishedMissions);
+        // Hits after the fall fail it no more.
+        Assert.Equal(1, ends);
         TestGame.AssertNoErrors();
     }
 
