@@ -66,7 +66,7 @@ public class EndlessMission : BaseMission {
     void StartEndlessMission()
     {
         startEndless = true;
-        StartCoroutine(SwarmZombies());
+        StartCoroutine("SwarmZombies");
 
         GameManager.Instance.StopPathDrawing();
     }
@@ -81,7 +81,7 @@ public class EndlessMission : BaseMission {
 
         yield return Yielders.Get(swarmIntervals);
 
-        StartCoroutine(SwarmZombies());
+        StartCoroutine("SwarmZombies");
     }
 
     void AdjustDifficulty()
@@ -133,6 +133,7 @@ public class EndlessMission : BaseMission {
     public override void DeInitialize()
     {
         base.DeInitialize();
+        StopCoroutine("SwarmZombies");
         timer = 0;
         startEndless = false;
         // Restores the tuning fields, except the gold step, which is set to 50 instead of the

@@ -138,6 +138,14 @@ public class MissionTests
         Assert.True(Shown("50 gold rewarded"));
         Assert.Equal(loot + 6f, LootManager.Instance.lootChance);
         Assert.Equal(speed * 1.3f * 1.3f, zombie.AI.speed, 3);
+
+        // Once the stage deinitializes its missions, no swarm sends the zombies any more.
+        GameManager.Instance.DeinitializeMissions();
+        BaseZombie far = EnemyManager.Instance.AllZombies.First(z => z.gameObject.activeSelf);
+        far.AI.TargetPlayer(false, null);
+        far.transform.position = new Vector3(0f, 0f, 100f);
+        TestGame.Run(16f);
+        Assert.Equal(100f, far.transform.position.z);
         TestGame.AssertNoErrors();
     }
 
