@@ -29,13 +29,16 @@ public class WorldUIIndicator : MonoBehaviour {
 
     public void Show(bool value)
     {
-        // Show(true) only sets the flag. Expansion waits for the next OnBecameVisible.
+        // Show(true) expands at once when already visible; otherwise expansion waits for the next
+        // OnBecameVisible.
         isShown = value;
         if (!value)
         {
             if (gameObject.activeInHierarchy)
-                StartCoroutine(HideIenum());
+                StartCoroutine("HideIenum");
         }
+        else if (gameObject.activeInHierarchy && GetComponent<Renderer>().isVisible)
+            StartCoroutine("ShowIenum");
     }
 
     private void Update()
@@ -57,13 +60,13 @@ public class WorldUIIndicator : MonoBehaviour {
     void OnBecameVisible()
     {
         if (isShown && gameObject.activeInHierarchy)
-            StartCoroutine(ShowIenum());
+            StartCoroutine("ShowIenum");
     }
 
     void OnBecameInvisible()
     {
         if (isShown && gameObject.activeInHierarchy)
-            StartCoroutine(HideIenum());
+            StartCoroutine("HideIenum");
     }
 
     public void Set(string text, Vector3 position, Transform lookAt)

@@ -79,6 +79,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
+        public bool isVisible => gameObject.seen;
         public Material sharedMaterial;
         public int lightmapIndex = -1;
         public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);

@@ -97,6 +97,18 @@ public class MissionTests
         Assert.StartsWith("Defend the point: (29", Label(defend));
         // Its world label has expanded to fit "Defend".
         Assert.Equal(12f, ((RectTransform)defend.uiIndicator.transform.Find("TextHolder")).sizeDelta.x);
+        // Hidden and shown again on screen, or seen again while it collapses, it expands anew.
+        WorldUIIndicator indicator = defend.uiIndicator;
+        indicator.Show(false);
+        TestGame.Run(0.2f);
+        indicator.Show(true);
+        TestGame.Run(1.5f);
+        Assert.Equal(12f, ((RectTransform)indicator.transform.Find("TextHolder")).sizeDelta.x);
+        indicator.GetComponent<Renderer>().enabled = false;
+        TestGame.Run(0.2f);
+        indicator.GetComponent<Renderer>().enabled = true;
+        TestGame.Run(1.5f);
+        Assert.Equal(10f, ((RectTransform)indicator.transform.Find("Line")).sizeDelta.x);
 
         // Zombies reach the point: the HP bar shows what is left of the 100 health.
         Transform hp = defend.transform.Find("HpBar");
