@@ -144,7 +144,7 @@ public class ParticleManager
         // Returning null lets every Play overload skip playing instead of throwing.
         if (p == null)
         {
-            try { Debug.LogError("this particle return null: " + p.name); }
+            try { Debug.LogError("this particle return null"); }
             catch { }
             return null;
         }

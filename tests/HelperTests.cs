@@ -61,7 +61,8 @@ public class HelperTests
         particles.extra.Play("Unknown", Vector3.zero, Quaternion.identity, null, 1f);
         particles.play2D.OnWorld("Unknown", Vector3.zero, true, 1);
         Assert.Equal(playing, Object.FindObjectsOfType<ParticleSystem>().Count(p => p.isPlaying));
-        TestGame.AssertNoErrors();
+        // Each unknown name logs the missing particle; nothing else went wrong.
+        Assert.Equal(Enumerable.Repeat("Error: this particle return null", 3), TestGame.Output.Split('\n').Where(l => l.StartsWith("Error:")).Select(l => l.TrimEnd()));
     }
 
     [Fact]
