@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The stage: the city growing under the car, the clock and airstrike, the zombies, the car's
-/// weapons and the obstacle cars (J5-J9).
+/// weapons and the obstacle cars.
 /// </summary>
 public class GameTests
 {

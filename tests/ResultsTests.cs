@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The HUD during the stage, the results panel and the game-over screen (J10, J18, J19).
+/// The HUD during the stage, the results panel and the game-over screen.
 /// </summary>
 public class ResultsTests
 {
