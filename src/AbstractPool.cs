@@ -146,7 +146,7 @@ public abstract class AbstractPool<T> : MonoBehaviour
 	/// </summary>
 	protected virtual GameObject Spawned(GameObject prefab)
 	{
-		GameObject g = Instantiate(prefab) as GameObject;
+		GameObject g = Instantiate(prefab);
 		g.name = prefab.name;
 		PoolObject(g);
 

@@ -263,7 +263,7 @@ public class DeliverMission : BaseMission {
         int deliveryCountLeft = deliveryPointsCount - deliverySuccessCount;
 
         static_audiomanager.getInstance.PlaySound("AudioSFX/info_slide", transform);
-        OnScreenManager.instance.SetInfoIconSmall("Delivery Success!", "Success", true, 0.5f, deliveryCountLeft.ToString() + (deliveryCountLeft > 1 ? " deliveries to go!" : " delivery to go!").ToString());
+        OnScreenManager.instance.SetInfoIconSmall("Delivery Success!", "Success", true, 0.5f, deliveryCountLeft.ToString() + (deliveryCountLeft > 1 ? " deliveries to go!" : " delivery to go!"));
 
         yield return Yielders.Get(0.5f);
 

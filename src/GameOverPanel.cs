@@ -111,7 +111,7 @@ public class GameOverPanel : MonoBehaviour
 		_missions = new GameoverMissions[missions.Count];
 		for (int i = 0; i < missions.Count; i++)
         {
-			GameObject go = Instantiate (_missionPrefab) as GameObject;
+			GameObject go = Instantiate (_missionPrefab);
 			go.transform.SetParent (_missionHolder);
 			_missions [i] = go.GetComponent<GameoverMissions>();
 			go.transform.localScale = Vector3.one;

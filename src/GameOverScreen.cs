@@ -266,13 +266,13 @@ public class GameOverScreen : MonoBehaviour {
 	private IEnumerator Scoring(int score, int damage, int coins)
 	{
 		// Counters start one second apart so each finishes before the next begins.
-		iTween.ValueTo(scoreText.gameObject, iTween.Hash("from", 0, "to", (int) score, "time", 1.0f, "onupdate", "AnimateTotalScore", "onupdatetarget", gameObject));
+		iTween.ValueTo(scoreText.gameObject, iTween.Hash("from", 0, "to", score, "time", 1.0f, "onupdate", "AnimateTotalScore", "onupdatetarget", gameObject));
 		yield return Yielders.Get(1f);
-		iTween.ValueTo(killedZombieText.gameObject, iTween.Hash("from", 0, "to", (int)totalKills, "time", 1.0f, "onupdate", "AnimateKilledZombiesScore", "onupdatetarget", gameObject));
+		iTween.ValueTo(killedZombieText.gameObject, iTween.Hash("from", 0, "to", totalKills, "time", 1.0f, "onupdate", "AnimateKilledZombiesScore", "onupdatetarget", gameObject));
 		yield return Yielders.Get(1f);
-		iTween.ValueTo(damageText.gameObject, iTween.Hash("from", 0, "to", (int)damage, "time", 1.0f, "onupdate", "AnimateTotalDamageScore", "onupdatetarget", gameObject));
+		iTween.ValueTo(damageText.gameObject, iTween.Hash("from", 0, "to", damage, "time", 1.0f, "onupdate", "AnimateTotalDamageScore", "onupdatetarget", gameObject));
 		yield return Yielders.Get(1f);
-		iTween.ValueTo(coinText.gameObject, iTween.Hash("from", 0, "to", (int) coins, "time", 1.0f, "onupdate", "AnimateCoinScore", "onupdatetarget", gameObject));
+		iTween.ValueTo(coinText.gameObject, iTween.Hash("from", 0, "to", coins, "time", 1.0f, "onupdate", "AnimateCoinScore", "onupdatetarget", gameObject));
 	}
         
 	private void AnimateKilledZombiesScore(int val)

@@ -28,7 +28,7 @@ public class MissionDisplayManager
 
     public MissionSign AddSubMission(MissionsData mission)
     {
-        GameObject go = Object.Instantiate(display.subSignPrefab) as GameObject;
+        GameObject go = Object.Instantiate(display.subSignPrefab);
         go.transform.SetParent(display.transform);
         go.SetActive(true);
         subSigns[mission] = SetSign(go.GetComponent<MissionSign>(), mission);

@@ -35,9 +35,9 @@ public class RoadMovement : MonoBehaviour
         var offset = index - index % curve.bearing;
 
         var normalizedIndex = (indexPosition - offset) / curve.bearing;
-        transform.position = curve.GetPoint((int)offset, normalizedIndex);
+        transform.position = curve.GetPoint(offset, normalizedIndex);
         Vector3 offset2 = Vector3.up + Vector3.forward - shifter.localPosition;
-        var lookRotation = Quaternion.LookRotation(curve.GetDirection((int)offset, normalizedIndex));
+        var lookRotation = Quaternion.LookRotation(curve.GetDirection(offset, normalizedIndex));
         shifter.localRotation = lookRotation;
     }
 

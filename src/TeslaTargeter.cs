@@ -82,7 +82,7 @@ public class TeslaTargeter : Weapon {
 			else  if ( FiringCondition() && canFire && teslaQueue.Count > 0) {
 				// WeaponDelay gives canFire back after rateOfFire seconds.
 				canFire = false;
-				tesla = teslaQueue.Dequeue() as TeslaCoil; 
+				tesla = teslaQueue.Dequeue();
 				StartCoroutine(tesla.ActivateLightning(target));
                 isSeeking = true;
 				StartCoroutine(WeaponDelay());
