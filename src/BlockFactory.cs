@@ -50,23 +50,17 @@ public class BlockFactory : MonoBehaviour
     {
         // prefabIndex is drawn but not used; the piece comes from CityObjectsPool by type alone.
         int prefabIndex = UnityEngine.Random.Range(0, sideBlockPrefabs.Length);
-        GameObject go = CityObjectsPool.instance.GetObjectType(ObjectType.SideBlock);
-
-        return go;
+        return CityObjectsPool.instance.GetObjectType(ObjectType.SideBlock);
     }
     public GameObject CreateCenterBlock()
     {
         int prefabIndex = UnityEngine.Random.Range(0, centerBlockPrefabs.Length);
-        GameObject go = CityObjectsPool.instance.GetObjectType(ObjectType.CenterBlock);
-
-        return go;
+        return CityObjectsPool.instance.GetObjectType(ObjectType.CenterBlock);
     }
     public GameObject CreateExit()
     {
         int prefabIndex = UnityEngine.Random.Range(0, exitPrefabs.Length);
-        GameObject go = CityObjectsPool.instance.GetObjectType(ObjectType.Exit);
-
-        return go;
+        return CityObjectsPool.instance.GetObjectType(ObjectType.Exit);
     }
     /// <summary>
     /// Runs a path check at the block's position; SetBlockExits finishes the block when the checker
@@ -171,7 +165,6 @@ public class BlockFactory : MonoBehaviour
 		
 		Array values = Enum.GetValues(typeof(ExitDirection));
 
-		ExitDirection exitdir = (ExitDirection) values.GetValue(UnityEngine.Random.Range(0, values.Length));
-		return exitdir;
+		return (ExitDirection) values.GetValue(UnityEngine.Random.Range(0, values.Length));
 	}
 }

@@ -90,12 +90,8 @@ public class CSVParser  {
 			strJson += "]}";
 		}
 
-		T result = default(T);
-		
 		JsonReader reader = new JsonReader(strJson);
-		result = JsonMapper.ToObject<T>(reader);
-
-		return result;
+		return JsonMapper.ToObject<T>(reader);
 	}
 
 }

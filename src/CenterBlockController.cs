@@ -25,8 +25,7 @@ public class CenterBlockController : MonoBehaviour {
     {
         // Upper bound is exclusive: index 0 to 3, giving 0, 90, 180 or 270 degrees.
         int index = Random.Range(0, 4);
-        Quaternion quat = Quaternion.Euler(0, index * 90, 0);
-        return quat;
+        return Quaternion.Euler(0, index * 90, 0);
     }
 
 

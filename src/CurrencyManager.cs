@@ -29,7 +29,7 @@ public class CurrencyManager  {
 			amount = PlayerPrefsManager.Instance.PlayerData.CurrencyData.Coins;
 			break;
 		case CurrencyType.Diamonds:
-			amount = amount = PlayerPrefsManager.Instance.PlayerData.CurrencyData.Diamonds;
+			amount = PlayerPrefsManager.Instance.PlayerData.CurrencyData.Diamonds;
 			break;
 		}
 		return amount;

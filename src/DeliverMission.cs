@@ -204,7 +204,6 @@ public class DeliverMission : BaseMission {
     //Returns closest delivery npc
     Transform GetNearestDeliveryPoint()
     {
-        CityBlock currB = CityManager.Instance.currentBlock;
         // Needs at least one delivery point; an empty list throws here.
         float minDist = (deliveryPoints[0].position - transform.position).sqrMagnitude;
         Transform target = deliveryPoints[0];
@@ -284,7 +283,6 @@ public class DeliverMission : BaseMission {
 
     List<CityBlock> GetOtherBlocks()
     {
-        List<CityBlock> newBlocks = cityBlocks.Where(x => x != CityManager.Instance.currentBlock).ToList<CityBlock>();
-        return newBlocks;
+        return cityBlocks.Where(x => x != CityManager.Instance.currentBlock).ToList<CityBlock>();
     }
 }

@@ -178,7 +178,6 @@ public class GameOverPanel : MonoBehaviour
         {
             t += Time.deltaTime;
             yield return Yielders.EndOfFrame;
-            int currentCoin = Mathf.CeilToInt(Mathf.Lerp(0f, coins, t / dur));
             goldText.SetText(Mathf.CeilToInt(Mathf.Lerp(0f, coins, t / dur)).ToString());
             OnScreenManager.instance.SetCoin(Mathf.CeilToInt(Mathf.Lerp(fromCoin, toCoin, t / dur)));
         }
@@ -214,8 +213,6 @@ public class GameOverPanel : MonoBehaviour
         float progressValue = currentProgress / progress;
         float targetValue = progressValue + (additionalScore / progress);
         float excessValue = (additionalScore + currentProgress) - progress;
-
-        float totalVal = currentProgress + additionalScore;
 
         float t = 0f, dur = 1f;
 

@@ -66,7 +66,6 @@ public class InfoBox : MonoBehaviour
 
 	private IEnumerator SetActiveIEnum(bool value, float duration)
 	{
-		float t = 0f;
 		// Ends in real seconds, so the fade still runs when Time.timeScale is zero; e.g. 0.5
 		// started at 10.0 ends at 10.5.
 		float actualDuration = duration + Time.realtimeSinceStartup;
@@ -76,8 +75,6 @@ public class InfoBox : MonoBehaviour
 
 		while (Time.realtimeSinceStartup < actualDuration)
 		{
-			t += Time.deltaTime;
-
 			yield return Yielders.EndOfFrame;
 
 			group.alpha = Mathf.Lerp(from, to, (Time.realtimeSinceStartup-startTime) / duration);

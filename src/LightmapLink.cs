@@ -153,12 +153,11 @@ public class LightmapLink : MonoBehaviour
     /// <returns></returns>
     private bool IsDataUnique(string infoPath)
     {
-        string path = infoPath;
         foreach (string p in dataPathList)
         {
             // Empty, single-space and null paths count as duplicates only once the list has
             // entries. With an empty list any path returns true.
-            if (p == path || path == string.Empty || path == " " || path == null)
+            if (p == infoPath || infoPath == string.Empty || infoPath == " " || infoPath == null)
             {
                 return false;
             }

@@ -80,7 +80,6 @@ public class Loader : MonoBehaviour
         yield return Yielders.EndOfFrame;
         fill.fillAmount = 0.85f;
 
-        OnCameraManager ocm = OnCameraManager.instance;
         yield return Yielders.EndOfFrame;
 
         // Blocks until the reward pool has finished creating its prefabs across frames.

@@ -18,7 +18,7 @@ public class ParticlePool : AbstractPool<ParticleSystem>
 
         if (!hasInstance)
         {
-            ParticleManager m = new ParticleManager(this);
+            new ParticleManager(this);
             hasInstance = true;
             base.OnEnabled();
             hasInstance = this.initialized;

@@ -146,8 +146,7 @@ public class PriorityQueue<T>
     public T Peek()
     {
         // Throws on an empty queue, like Dequeue.
-        T frontItem = data[0];
-        return frontItem;
+        return data[0];
     }
 
     // returns the number in the list

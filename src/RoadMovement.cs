@@ -36,7 +36,6 @@ public class RoadMovement : MonoBehaviour
 
         var normalizedIndex = (indexPosition - offset) / curve.bearing;
         transform.position = curve.GetPoint(offset, normalizedIndex);
-        Vector3 offset2 = Vector3.up + Vector3.forward - shifter.localPosition;
         var lookRotation = Quaternion.LookRotation(curve.GetDirection(offset, normalizedIndex));
         shifter.localRotation = lookRotation;
     }

@@ -66,8 +66,7 @@ namespace ValsaNor
 
         private LightmapData InitializeLightmapData(string staticPath)
         {
-            LightmapData data = new LightmapData();
-            data = LightmapSettings.lightmaps[lightmapIndex];
+            LightmapData data = LightmapSettings.lightmaps[lightmapIndex];
             lightmapFar2D_Path = GetLightmapFarPath(data, staticPath);
             lightmapNear2D_Path = GetLightmapNearPath(data, staticPath);
             return data;
@@ -78,8 +77,7 @@ namespace ValsaNor
             // The near path ignores the lightmap data and always names a texture called "gray"
             // under staticPath.
             string filePath = staticPath + "gray";
-            string filePath_ = filePath.Replace("Assets/Resources/", string.Empty);
-            return filePath_;
+            return filePath.Replace("Assets/Resources/", string.Empty);
         }
 
         public string GetLightmapFarPath(LightmapData d, string staticPath)
@@ -87,8 +85,7 @@ namespace ValsaNor
             string filePath = staticPath + d.lightmapFar.name;
             // Resources.Load paths are relative to a Resources folder, so the prefix is stripped.
             // For example "Assets/Resources/Maps/" plus "LM0" gives "Maps/LM0".
-            string filePath_ = filePath.Replace("Assets/Resources/", string.Empty);
-            return filePath_;
+            return filePath.Replace("Assets/Resources/", string.Empty);
         }
     }
 }
