@@ -201,7 +201,7 @@ public abstract class AbstractPool<T> : MonoBehaviour
 	public T GetRandomUnit(bool hardPool = true)
 	{
 		T unit = default(T);
-		int poolMaster = Random.Range(0, prefabs.Length);
+		int prefabIndex = Random.Range(0, prefabs.Length);
 
 		if (container.transform.childCount > 0)
 		{
@@ -211,18 +211,18 @@ public abstract class AbstractPool<T> : MonoBehaviour
 		}
 		else if(hardPool)
 		{
-			unit = GetUnit(prefabs[poolMaster].name);
+			unit = GetUnit(prefabs[prefabIndex].name);
 		}
 		else
 		{
-			pooledObjects[poolMaster].Add(new Unit<T>(Spawned(prefabs[poolMaster])));
+			pooledObjects[prefabIndex].Add(new Unit<T>(Spawned(prefabs[prefabIndex])));
 			unit = GetRandomUnit();
 		}
 
 		if (isMissing(unit))
 		{
-			Debug.LogWarning("Missing Object " + prefabs[poolMaster].name + ", Pooled hard");
-			unit = GetUnit(prefabs[poolMaster].name);
+			Debug.LogWarning("Missing Object " + prefabs[prefabIndex].name + ", Pooled hard");
+			unit = GetUnit(prefabs[prefabIndex].name);
 		}
 
 		return unit;
@@ -275,10 +275,10 @@ public abstract class AbstractPool<T> : MonoBehaviour
 		return unit;
 	}
 
-	bool isMissing(T type)
+	bool isMissing(T unit)
 	{
 		// The object cast catches destroyed Unity objects that compare null without being default.
-		return EqualityComparer<T>.Default.Equals(type, default(T)) || (object)type == null;
+		return EqualityComparer<T>.Default.Equals(unit, default(T)) || (object)unit == null;
 	}
 	bool isMissing(Unit<T> unit)
 	{

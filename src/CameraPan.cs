@@ -96,11 +96,11 @@ public class CameraPan : MonoBehaviour
             direction = (tapPoint - currentPoint) * sensitivity;
             // Average swipe speed so far; swipeTime is already above zero here because it was just
             // increased.
-            var min = direction.magnitude / swipeTime;
+            var averageSpeed = direction.magnitude / swipeTime;
             // Release speed fades to zero as the hold approaches holdLength, so a long slow drag
             // leaves no inertia; e.g. holdLength 0.5 and a hold of 0.25 gives half the average
             // speed.
-            swipeSpeed = (Mathf.Clamp(Mathf.Lerp(min, 0f, swipeTime / holdLength), 0f, direction.magnitude));
+            swipeSpeed = (Mathf.Clamp(Mathf.Lerp(averageSpeed, 0f, swipeTime / holdLength), 0f, direction.magnitude));
             targetPos = startPos + direction;
         }
         else

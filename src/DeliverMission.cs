@@ -157,22 +157,22 @@ public class DeliverMission : BaseMission {
         // as rolled.
         if(availableBlocks != null && availableBlocks.Count > 1)
         {
-            List<Transform> unactiveZs = npcs.Where(z => !z.gameObject.activeSelf).ToList();
+            List<Transform> inactiveNpcs = npcs.Where(z => !z.gameObject.activeSelf).ToList();
 
             for (int i = 0; i < deliveryPointsCount; i++)
             {
                 // Each placed block is removed below, so no two delivery points share a block.
                 CityBlock block = availableBlocks[Random.Range(0, availableBlocks.Count)];
 
-                Transform zombie = unactiveZs[Random.Range(0, unactiveZs.Count)];
-                if (zombie != null)
+                Transform npc = inactiveNpcs[Random.Range(0, inactiveNpcs.Count)];
+                if (npc != null)
                 {
-                    zombie.gameObject.SetActive(true);
-                    deliveryPoints.Add(zombie);
-                    block.PlaceNPC(zombie, eventPointName);
+                    npc.gameObject.SetActive(true);
+                    deliveryPoints.Add(npc);
+                    block.PlaceNPC(npc, eventPointName);
                     availableBlocks.Remove(block);
-                    unactiveZs.Remove(zombie);
-                    deliveryDictionary.Add(zombie, block);
+                    inactiveNpcs.Remove(npc);
+                    deliveryDictionary.Add(npc, block);
                     // Places one NPC per frame to spread the work.
                     yield return Yielders.EndOfFrame;
                 }

@@ -68,12 +68,12 @@ public class InfoBox : MonoBehaviour
 	{
 		// Ends in real seconds, so the fade still runs when Time.timeScale is zero; e.g. 0.5
 		// started at 10.0 ends at 10.5.
-		float actualDuration = duration + Time.realtimeSinceStartup;
+		float endTime = duration + Time.realtimeSinceStartup;
 		float startTime = Time.realtimeSinceStartup;
 		float from = value ? 0 : 1;
 		float to = value ? 1 : 0;
 
-		while (Time.realtimeSinceStartup < actualDuration)
+		while (Time.realtimeSinceStartup < endTime)
 		{
 			yield return Yielders.EndOfFrame;
 

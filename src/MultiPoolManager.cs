@@ -79,15 +79,15 @@ public class MultiPoolManager : MonoBehaviour
     Component[] GetPools()
     {
         List<Component> pool = new List<Component>();
-        var listOfPools = GetComponentsInChildren<Component>(true);
+        var components = GetComponentsInChildren<Component>(true);
 
-        for (var i = 0; i < listOfPools.Length; i++)
+        for (var i = 0; i < components.Length; i++)
         {
-            if (listOfPools[i].GetType().BaseType.IsGenericType)
+            if (components[i].GetType().BaseType.IsGenericType)
             {
-                if (listOfPools[i].GetType().BaseType.GetGenericTypeDefinition() == typeof(AbstractPool<>))
+                if (components[i].GetType().BaseType.GetGenericTypeDefinition() == typeof(AbstractPool<>))
                 {
-                    pool.Add(listOfPools[i]);
+                    pool.Add(components[i]);
                 }
             }
         }

@@ -32,7 +32,6 @@ public class StageArea : MonoBehaviour
     private Vector3 cameraFocus;
     private int lastIndex;
     private float lastIndexPosition;
-    private static System.Collections.Generic.Dictionary<string, int> apf;
 
     public bool isPlayerMoving
     {
