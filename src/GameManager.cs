@@ -201,17 +201,17 @@ public class GameManager : MonoBehaviour
             // warning once.
             yield return Yielders.Get(1f);
 
-            if(Mathf.RoundToInt(timeLimit) % 60 == 0 && timeLimit > 100f)
+            if(Mathf.RoundToInt(timeLimit) % (int)secondsInMinutes == 0 && timeLimit > 100f)
             {
                 UIManager.Instance.ShowTimer();
             }
 
-            if (Mathf.RoundToInt(timeLimit) % 30 == 0 && timeLimit > 60f)
+            if (Mathf.RoundToInt(timeLimit) % 30 == 0 && timeLimit > secondsInMinutes)
             {
                 UIManager.Instance.ShowTimeWarning(5f);
             }
 
-            if (timeLimit <= 60f && !isTimerShown)
+            if (timeLimit <= secondsInMinutes && !isTimerShown)
             {
                 isTimerShown = true;
                 UIManager.Instance.ShowTimeWarning(60f);
